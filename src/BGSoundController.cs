@@ -1,0 +1,4 @@
+using IxlaVel.Gaming.Engine;
+
+public class BGSoundController : _BGSoundController {
+}

@@ -1,0 +1,22 @@
+// Stand-in for the game engine's API (UnityEngine), headless.
+namespace UnityEngine
+{
+    // Filled in by Physics.Raycast.
+    public struct RaycastHit
+    {
+        public Vector3 point { get; set; }
+        public Vector3 normal { get; set; }
+        public float distance { get; set; }
+        public Collider collider { get; set; }
+
+        public Transform transform
+        {
+            get { return collider != null ? collider.transform : null; }
+        }
+
+        public Rigidbody rigidbody
+        {
+            get { return collider != null ? collider.gameObject.GetComponent<Rigidbody>() : null; }
+        }
+    }
+}

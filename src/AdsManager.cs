@@ -397,7 +397,7 @@ public class AdsManager : MonoBehaviour
             string url = string.Empty;
 
             // Intialize url with Official or Developer URL based on the selected Enum 'AdServie
-            if (ServiceReturn == AdServiceType.AdFuseDev)
+            if (ServiceReturn == AdServiceType.JSonBasedXMLString)
             {
 
                 MyDebug.LogWarning(LoadXML.AdsAppCode);

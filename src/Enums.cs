@@ -25,44 +25,11 @@ public enum JumpStatus
     Deactive
 }
 
-public enum MagnetStatus
-{
-    FOV,
-    Deactive,
-    Active
-}
-
-public enum NitroStatus
-{
-    Deactive,
-    Active,
-    Ready,
-    Running,
-    Finished,
-    FOV
-}
-
-public enum ShieldStatus
-{
-    Deactive,
-    Active,
-    Ready,
-    Running,
-    Finished
-}
-
 public enum ADCVideoZoneType
 {
     None,
     Interstitial,
     V4VC
-}
-
-public enum HealthStatus
-{
-    Ready,
-    NotRequried,
-    NotAvailable
 }
 
 public enum ChopperPosition

@@ -82,7 +82,7 @@ public class HelpScrolling : MonoBehaviour {
                     }					
                     // Runs after the width checks so that 1136-wide or 16:9 screens override
                     // whatever window was chosen above.
-                    if (Screen.width == 1136 || camera.aspect.ToString() == "1.777778") {
+                    if (Screen.width == 1136 || camera.aspect.ToString("G7") == "1.777778") {
                         windowRect = new Rect((Screen.width/2) - imageTextureBg.width/2, 137, imageTextureBg.width, 350);
                         MyDebug.Log(windowRect);
                     }

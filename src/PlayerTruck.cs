@@ -38,19 +38,6 @@ public enum MagnetStatus
     FOV
 }
 /// <summary>
-/// X1..X3 double as the coin multiplier, since coins are added as (int)CoinXStatusInfo; keep them
-/// at 1, 2 and 3. Deactive and FOV are short passing states that Update turns back into X1 within
-/// two frames.
-/// </summary>
-public enum CoinMultiplierStatus
-{
-    X1 = 1,
-    X2,
-    X3,
-    Deactive,
-    FOV,
-}
-/// <summary>
 /// Drives the player's truck for one run: touch and tilt steering, jumps, paid powers (nitro,
 /// shield, repair), collected powers (magnet, coin multiplier), collisions, help overlays, the
 /// pause menu and the busted/score screens. Most flags are static so other scripts can read the run

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using IxlaVel.Gaming.Framework;
 using IxlaVel.Gaming.Engine;
 public class ResourcesLoad : MonoBehaviour
 {

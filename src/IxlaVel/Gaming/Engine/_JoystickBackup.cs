@@ -99,6 +99,7 @@ namespace IxlaVel.Gaming.Engine {
 					if (TouchZone.Contains(fingerDownPos)) { 
 					    //Finger down is true
 						IsFingerDown = true;
+						TapCount = touch.tapCount;
 						//Change the opacity of gui
 						gui.color = new Color(gui.color.r, gui.color.g, gui.color.b, 0.8f);
 						
@@ -108,6 +109,7 @@ namespace IxlaVel.Gaming.Engine {
 					if (gui.HitTest(fingerDownPos)) {
 					    //Finger down is true
 						IsFingerDown = true;
+						TapCount = touch.tapCount;
 						//Change the opacity of gui
 						gui.color = new Color(gui.color.r, gui.color.g, gui.color.b, 0.8f);
 					}

@@ -82,9 +82,9 @@ namespace IxlaVel.Gaming.Engine
             MyDebug.Log("ProfileSettings::Start => Called");
             if (PGS.IsMultilingual)
             {
-                this.MLLoginTitle.text = PGS.MLGameAanxLoginTitle.Message;
-                this.MLLoginTitle.font = PGS.MLGameAanxLoginTitle.LanguageFont;
-                this.MLLoginTitle.renderer.material = PGS.MLGameAanxLoginTitle.FontMaterial;
+                this.MLLoginTitle.text = PGS.MLDorvaTorLoginTitle.Message;
+                this.MLLoginTitle.font = PGS.MLDorvaTorLoginTitle.LanguageFont;
+                this.MLLoginTitle.renderer.material = PGS.MLDorvaTorLoginTitle.FontMaterial;
 
                 this.MLEMailLIHeading.text = PGS.MLEMailHeading.Message;
                 this.MLEMailLIHeading.font = PGS.MLEMailHeading.LanguageFont;

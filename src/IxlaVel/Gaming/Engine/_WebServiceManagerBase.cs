@@ -54,7 +54,7 @@ namespace IxlaVel.Gaming.Engine
 			if (Service == WebServiceMode.Development )
 			{
 				serviceBaseURL = "http://dev.gameservice.example/webservices/api.php";
-			} else if (Service == WebServiceMode.Production)
+			} else if (Service == WebServiceMode.Live)
 			{
 				serviceBaseURL = "http://api.gameservice.example/api.php";
 			}

@@ -15,7 +15,7 @@ namespace IxlaVel.Gaming.Engine.Ads
     [XmlInclude(typeof(AdAppXMLData.FullScreenAdSetting))]
     [XmlInclude(typeof(AdAppXMLData.MoreGamesInfo))]
     [XmlInclude(typeof(AdAppXMLData.Placement))]
-    [XmlInclude(typeof(AdsSubServices))]
+    [XmlInclude(typeof(AdsSubType))]
     public class AdAppXMLData
     { 
         [XmlElement("id", typeof(string))]
@@ -73,7 +73,7 @@ namespace IxlaVel.Gaming.Engine.Ads
 
         [Serializable]
         [XmlInclude(typeof(AdsServicesProvider))]
-        [XmlInclude(typeof(AdsSubServices))]
+        [XmlInclude(typeof(AdsSubType))]
         public class Ads
         {
             [XmlElement("bannerad")]
@@ -142,7 +142,7 @@ namespace IxlaVel.Gaming.Engine.Ads
         /// Same screen tags as FullScreenAdSetting, but each defaults to "FullScreen" instead of
         /// "None".
         /// </summary>
-        [XmlInclude(typeof(AdsSubServices))]
+        [XmlInclude(typeof(AdsSubType))]
         public class MoreGamesInfo
         {
             [XmlElement("mainmenu", typeof(string))]

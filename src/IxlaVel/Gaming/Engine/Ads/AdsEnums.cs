@@ -71,12 +71,12 @@ namespace IxlaVel.Gaming.Engine.Ads
     /// <summary>
     /// Provide information about which ad service u want to display advertise on fullScreen
     /// </summary>
-    public enum AdsSubServices
+    public enum AdsSubType
     {
         /// <summary>
         /// display Full screen ad using MoreGames service
         /// </summary>
-        MoreGame,
+        MoreGames,
         /// <summary>
         /// display Full screen ad using FullScreen service
         /// </summary>

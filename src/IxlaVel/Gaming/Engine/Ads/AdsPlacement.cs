@@ -10,7 +10,7 @@ namespace IxlaVel.Gaming.Engine.Ads
         public string AdFail;
         public string AdFirstTime;
         public bool IsShowFirstTimeAd;
-        public AdsSubServices SubType;
+        public AdsSubType SubType;
 
         public AdsPlacement()
         {
@@ -18,7 +18,7 @@ namespace IxlaVel.Gaming.Engine.Ads
             AdFail = "None";
             AdFirstTime = "None";
             IsShowFirstTimeAd = true;
-            SubType = AdsSubServices.FullScreen;
+            SubType = AdsSubType.FullScreen;
         }
     }
 }

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+namespace Example
+{
+    /// <summary>The scene builders: placeholder objects with the names, tags, colliders, scripts and inspector values the scripts look up; no art.</summary>
+    public static partial class Scenes
+    {
+        public const string First = "0_scene";
+
+        public static void RegisterAll()
+        {
+            Host.RegisterScene(First, BuildFirstScene);
+            Host.RegisterScene("VideoPlay", BuildVideoPlay);
+            foreach (string name in new[] { "ProfileUI", "ProfileUILandscape" }) Host.RegisterScene(name, BuildProfile);
+            Host.RegisterScene("mainmenu", BuildMainMenu);
+        }
+
+        /// <summary>The main menu is not in the project: its placeholder holds only what the jobs need, each part in its own file.</summary>
+        static void BuildMainMenu()
+        {
+            AddMainMenuProfilePanel();
+            AddMainMenuStore();
+            AddMainMenuControls();
+        }
+
+        static partial void AddMainMenuProfilePanel();
+        static partial void AddMainMenuStore();
+        static partial void AddMainMenuControls();
+    }
+}

@@ -22,6 +22,7 @@ namespace Example
             pgs.CursorChar = "_";
             pgs.ClickSoundClipNo = 0;
             pgs.TouchSoundClipNo = 1;
+            pgs.Mission1Icons = pgs.Mission2Icons = pgs.Mission3Icons = MissionIcons();
 
             // The share window waits below the share camera's view (SocialShare moves it to y 0 and back to -150).
             GameObject share = Kept("IxlaVelShare");

@@ -22,7 +22,7 @@ namespace Example
             cam.cullingMask = 1 << ControlsLayer;
 
             // The wheel finds its children by path in Awake, so they come before the script.
-            GameObject wheel = ControlsObject("MusicWheel", null, new Vector3(103f, 2.5f, 0f));
+            GameObject wheel = ControlsObject("MusicWheel", null, new Vector3(101f, 3f, 0f));
             GameObject ring = ControlsObject("SliderRing", wheel, Vector3.zero);
             ring.transform.localScale = new Vector3(2f, 2f, 1f);
             ring.AddComponent<MeshRenderer>();

@@ -13,6 +13,7 @@ namespace Example
             Host.RegisterScene("VideoPlay", BuildVideoPlay);
             foreach (string name in new[] { "ProfileUI", "ProfileUILandscape" }) Host.RegisterScene(name, BuildProfile);
             Host.RegisterScene("mainmenu", BuildMainMenu);
+            RegisterLevels();
         }
 
         /// <summary>The main menu is not in the project: its placeholder holds only what the jobs need, each part in its own file.</summary>

@@ -64,7 +64,7 @@ namespace Game.Tests
         }
 
         // The game's scripts keep their state in statics: put every one back to its first value.
-        static void ResetStatics(Assembly assembly)
+        protected static void ResetStatics(Assembly assembly)
         {
             foreach (Type type in assembly.GetTypes())
             {
@@ -81,7 +81,12 @@ namespace Game.Tests
                 }
                 if (type.TypeInitializer != null)
                 {
-                    type.TypeInitializer.Invoke(null, null);
+                    // Reflection's Invoke does not run an initializer that has already run: call it through IL.
+                    System.Reflection.Emit.DynamicMethod rerun = new System.Reflection.Emit.DynamicMethod("rerun", null, Type.EmptyTypes, type.Module, true);
+                    System.Reflection.Emit.ILGenerator il = rerun.GetILGenerator();
+                    il.Emit(System.Reflection.Emit.OpCodes.Call, type.TypeInitializer);
+                    il.Emit(System.Reflection.Emit.OpCodes.Ret);
+                    rerun.Invoke(null, null);
                 }
             }
         }

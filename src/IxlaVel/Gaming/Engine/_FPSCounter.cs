@@ -30,7 +30,6 @@ namespace IxlaVel.Gaming.Engine {
 		*/
 		protected virtual void Update()
 		{
-			frames++;
 			float elapsed = Time.realtimeSinceStartup - intervalStart;
 			if (elapsed >= UpdateInterval)
 			{
@@ -38,6 +37,7 @@ namespace IxlaVel.Gaming.Engine {
 				frames = 0;
 				intervalStart = Time.realtimeSinceStartup;
 			}
+			frames++;
 		}
 	}
 }

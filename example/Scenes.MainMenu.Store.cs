@@ -1,0 +1,48 @@
+using IxlaVel.Gaming.Engine;
+using UnityEngine;
+
+namespace Example
+{
+    public static partial class Scenes
+    {
+        const int StoreLayer = 10;
+
+        /// <summary>
+        /// The store's buttons (x 200, upper half, layer 10, seen by "StoreCam"): one "PurchaseItem" button per product of
+        /// the config, its data the product id, and "RestorePurchase". GoogleInApps, kept from the first scene, answers them.
+        /// </summary>
+        static partial void AddMainMenuStore()
+        {
+            GameObject camObject = new GameObject("StoreCam");
+            camObject.transform.position = new Vector3(200f, 0f, -10f);
+            Camera cam = camObject.AddComponent<Camera>();
+            cam.orthographic = true;
+            cam.depth = 2f;
+            cam.cullingMask = 1 << StoreLayer;
+
+            string[,] products =
+            {
+                { "BuyNoAds", "com.cmtescape.noadsnew" }, { "BuyAnnaPack", "com.cmtescape.annakornanew" },
+                { "BuyBrukePack", "com.cmtescape.brukecavenew" }, { "BuyLilyPack", "com.cmtescape.lilyhooknew" },
+                { "BuyComboPack", "com.cmtescape.combopacknew" }, { "BuyCoins5000", "com.cmtescape.coinpack1" },
+                { "BuyCoins10000", "com.cmtescape.coinpack2" }, { "BuyCoins20000", "com.cmtescape.coinpack3" }
+            };
+            for (int i = 0; i < products.GetLength(0); i++)
+            {
+                StoreButton(products[i, 0], "PurchaseItem", products[i, 1], cam, i % 2 == 0 ? 198.6f : 201.4f, 4f - i / 2);
+            }
+            StoreButton("RestorePurchase", "RestorePurchase", string.Empty, cam, 200f, 0f);
+        }
+
+        static void StoreButton(string name, string function, string data, Camera cam, float x, float y)
+        {
+            GameObject go = new GameObject(name);
+            go.layer = StoreLayer;
+            go.transform.position = new Vector3(x, y, 0f);
+            go.AddComponent<BoxCollider>().size = new Vector3(2.6f, 0.8f, 1f);
+            Button button = go.AddComponent<Button>();
+            button.Cam = cam;
+            button.Event = new ButtonEvent { Function = function, IsSound = true, EventData = new ButtonEventArgs { Data = data } };
+        }
+    }
+}

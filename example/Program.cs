@@ -18,6 +18,7 @@ namespace Example
             using (GameServiceServer service = new GameServiceServer())
             {
                 service.Start();
+                service.AdSettings = System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "Resources/Config/PreLoadAdsSettings.xml"));
                 UseService(service.ProxyUrl);
                 Console.WriteLine("[host] game service stand-in at " + service.ProxyUrl);
                 Host.DataPath = Environment.GetEnvironmentVariable("GAME_DATA") ?? System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-data");

@@ -10,7 +10,8 @@ namespace Example
         /// <summary>
         /// The main menu's profile panel (x -100, layer 8, seen by "ProfileMenuCam", which ProfileMainMenu lifts while the
         /// keyboard is open): the info and edit groups, closed until OnProfile, and the change-profile dialog. Fields are
-        /// tapped on their BG* boxes; their text is a child TextMesh. WebServiceManager gives the service's URLs.
+        /// tapped on their BG* boxes; their text is a child TextMesh. The close buttons sit bottom left, where no other part's
+        /// button is on screen (the tap that closes the panel enables the menu's buttons again). WebServiceManager gives the service's URLs.
         /// </summary>
         static partial void AddMainMenuProfilePanel()
         {
@@ -30,6 +31,7 @@ namespace Example
             ProfileMainMenu panel = root.AddComponent<ProfileMainMenu>();
             panel.Profile = root;
             panel.ProfileCam = cam;
+            panel.IsCloseButton = true;
             panel.FontMat = new[] { new Material { name = "Hint" }, new Material { name = "Typed" } };
             panel.ProfilePictureMat = new Material { name = "ProfilePicture" };
             panel.DefaultProfilePic = new Texture2D(128, 128) { name = "DefaultProfilePic" };
@@ -43,7 +45,7 @@ namespace Example
             panel.ButtonChangeProfile = ProfilePart("05_ChangeProfile", info, "Change Profile", 2.5f, -1f, 4f);
             panel.ButtonSignUp = ProfilePart("06_Sign Up", info, "Sign Up", -2.5f, -3f, 4f);
             panel.ButtonLogin = ProfilePart("07_Log In", info, "Log In", 2.5f, -3f, 4f);
-            panel.PInfoCloseButton = ProfilePart("08_CloseButton", info, "X", 4.5f, 8.5f, 1f);
+            panel.PInfoCloseButton = ProfilePart("08_CloseButton", info, "X", -4.5f, -8.5f, 1f);
 
             GameObject edit = ProfilePart("GroupEditProfileInfo", root, null, 0f, 0f, 0f);
             panel.GroupEditProfileInfo = edit;
@@ -54,7 +56,7 @@ namespace Example
             panel.TMRetypePassword = ProfileField(edit, "BGRTNPassword", -2.5f, panel);
             ProfilePart("10_Confirm", edit, "Confirm", 2.5f, -5f, 4f);
             ProfilePart("11_Cancel", edit, "Cancel", -2.5f, -5f, 4f);
-            panel.PInfoEditCloseButton = ProfilePart("12_CloseButton", edit, "X", 4.5f, 8.5f, 1f);
+            panel.PInfoEditCloseButton = ProfilePart("12_CloseButton", edit, "X", -4.5f, -8.5f, 1f);
             info.SetActiveRecursively(false);
             edit.SetActiveRecursively(false);
 

@@ -14,6 +14,7 @@ namespace Example
             foreach (string name in new[] { "ProfileUI", "ProfileUILandscape" }) Host.RegisterScene(name, BuildProfile);
             Host.RegisterScene("mainmenu", BuildMainMenu);
             RegisterLevels();
+            Host.RegisterScene("DummyScene", BuildDummyScene);
         }
 
         /// <summary>The main menu is not in the project: its placeholder holds only what the jobs need, each part in its own file.</summary>

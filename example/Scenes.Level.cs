@@ -33,6 +33,7 @@ namespace Example
             Host.RegisterPrefab("Prefabs/MissionPopUp", go =>
             {
                 go.transform.position = new Vector3(1000f, 2f, 0f);
+                go.layer = GamePlayLayer;
                 MissionPopUp popUp = go.AddComponent<MissionPopUp>();
                 popUp.Icon = LevelObject("Icon", go, new Vector3(-1.5f, 0f, 0f)).AddComponent<MeshRenderer>();
                 popUp.MissionText = LevelObject("Text", go, Vector3.zero).AddComponent<TextMesh>();
@@ -63,8 +64,6 @@ namespace Example
             lookTo.AddComponent<LookTo>();
             GameObject follower = new GameObject("Follower");
             follower.AddComponent<SmoothFollow>().Looker = lookTo;
-            GameObject light = new GameObject("Directional light");
-            light.AddComponent<LightReset>().TouchVectorAngle = new Vector3(50f, 30f, 0f);
 
             GameObject startAnim = new GameObject("Police_Start_Anim");
             startAnim.AddComponent<Animation>().AddClip(Clip("Take 001", 3f), "Take 001");
@@ -130,9 +129,11 @@ namespace Example
             cam.cullingMask = 1 << GamePlayLayer;
 
             GameObject ui = UIObject("GamePlay_UI", null, 0f, 0f);
-            foreach (string[] power in new[] { new[] { "01_Health", "-2", "0.55" }, new[] { "02_Shield", "-2", "-0.9" }, new[] { "03_Nitro", "-2", "-2.35" } })
+            string[] powers = { "01_Health", "02_Shield", "03_Nitro" };
+            float[] powerY = { 0.55f, -0.9f, -2.35f };
+            for (int i = 0; i < powers.Length; i++)
             {
-                GameObject button = UIObject(power[0], ui, float.Parse(power[1]), float.Parse(power[2], System.Globalization.CultureInfo.InvariantCulture));
+                GameObject button = UIObject(powers[i], ui, -2f, powerY[i]);
                 button.AddComponent<MeshRenderer>();
                 UIObject("CostText", button, 0f, -0.4f).AddComponent<TextMesh>();
             }
@@ -222,6 +223,7 @@ namespace Example
                 fx.AddComponent<FXAnimation>();
             }
             GameObject lights = LevelObject("HeadLights", truck, new Vector3(0f, 1f, -3f));
+            lights.AddComponent<LightReset>().TouchVectorAngle = new Vector3(0f, 180f, 0f);
             GameObject trail = LevelObject("Trail", truck, new Vector3(0f, 0.5f, 3f));
             PlayerTruck player = truck.AddComponent<PlayerTruck>();
             player.TruckShield = shield;
@@ -230,7 +232,8 @@ namespace Example
         }
 
         // Started in a level directly (not through the first scene): the first scene's kept objects that the level calls.
-        // PGS stays disabled (its Start would go on to the profile scene); the key is what its Start takes from it.
+        // PGS stays disabled (its Start would go on to the profile scene); the key is what its Start takes from it; the
+        // player is a guest, as the profile screen's "register later" makes them.
         static void AddManagersIfMissing()
         {
             if (AdsManager.Instance != null)
@@ -241,6 +244,7 @@ namespace Example
             pgs.enabled = false;
             pgs.Mission1Icons = pgs.Mission2Icons = pgs.Mission3Icons = MissionIcons();
             PGS.SecurityKey = pgs.EncryptionKey;
+            PGS.CurrentProfile.EMailID = "Guest";
             Kept("AdsManager").AddComponent<AdsManager>();
             GameObject music = Kept("BGSoundController");
             music.AddComponent<AudioSource>();

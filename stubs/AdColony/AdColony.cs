@@ -13,7 +13,6 @@ public static class AdColony
     public static List<string> Shown = new List<string>();
     static Dictionary<string, KeyValuePair<string, int>> available = new Dictionary<string, KeyValuePair<string, int>>();
 
-    // Plain delegates (not events) so that HostReset can drop the handlers of a world that is gone.
     public static Action OnVideoStarted;
     public static Action<bool> OnVideoFinished;
     public static Action<bool, string, int> OnV4VCResult;
@@ -71,18 +70,5 @@ public static class AdColony
         available[zoneId] = new KeyValuePair<string, int>(rewardName, rewardAmount);
         if (Zones.Contains(zoneId))
             OnAdAvailabilityChange?.Invoke(true, zoneId);
-    }
-
-    public static void HostReset()
-    {
-        Version = AppId = null;
-        Zones.Clear();
-        Requests.Clear();
-        Shown.Clear();
-        available.Clear();
-        OnVideoStarted = null;
-        OnVideoFinished = null;
-        OnV4VCResult = null;
-        OnAdAvailabilityChange = null;
     }
 }

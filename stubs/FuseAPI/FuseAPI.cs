@@ -17,7 +17,6 @@ public static class FuseAPI
     public static int AdsShown;
     static bool adAvailable;
 
-    // Plain delegates (not events) so that HostReset can drop the handlers of a world that is gone.
     public static Action SessionStartReceived;
     public static Action<int, int> AdAvailabilityResponse;
     public static Action AdWillClose;
@@ -50,16 +49,5 @@ public static class FuseAPI
     public static void TestSetAdAvailable(bool available)
     {
         adAvailable = available;
-    }
-
-    public static void HostReset()
-    {
-        SessionAppId = null;
-        Events.Clear();
-        AdsShown = 0;
-        adAvailable = false;
-        SessionStartReceived = null;
-        AdAvailabilityResponse = null;
-        AdWillClose = null;
     }
 }

@@ -69,27 +69,8 @@ public static class AdMobAndroid
     {
         available.Add(adUnitId);
     }
-
-    public static void HostReset()
-    {
-        Calls.Clear();
-        Shown.Clear();
-        available.Clear();
-        readyUnit = null;
-        AdMobAndroidManager.dismissingScreenEvent = null;
-        AdMobAndroidManager.failedToReceiveAdEvent = null;
-        AdMobAndroidManager.leavingApplicationEvent = null;
-        AdMobAndroidManager.presentingScreenEvent = null;
-        AdMobAndroidManager.receivedAdEvent = null;
-        AdMobAndroidManager.interstitialDismissingScreenEvent = null;
-        AdMobAndroidManager.interstitialFailedToReceiveAdEvent = null;
-        AdMobAndroidManager.interstitialLeavingApplicationEvent = null;
-        AdMobAndroidManager.interstitialPresentingScreenEvent = null;
-        AdMobAndroidManager.interstitialReceivedAdEvent = null;
-    }
 }
 
-// The plug-in's events: plain delegates so that HostReset can drop the handlers of a world that is gone.
 public static class AdMobAndroidManager
 {
     public static Action dismissingScreenEvent;

@@ -53,28 +53,8 @@ public static class ChartboostAndroid
     {
         available.Add(location);
     }
-
-    public static void HostReset()
-    {
-        AppId = AppSignature = null;
-        Calls.Clear();
-        Shown.Clear();
-        available.Clear();
-        ChartboostAndroidManager.didCacheInterstitialEvent = null;
-        ChartboostAndroidManager.didFailToCacheInterstitialEvent = null;
-        ChartboostAndroidManager.didFinishInterstitialEvent = null;
-        ChartboostAndroidManager.didCacheMoreAppsEvent = null;
-        ChartboostAndroidManager.didFailToCacheMoreAppsEvent = null;
-        ChartboostAndroidManager.didFinishMoreAppsEvent = null;
-        ChartboostAndroidManager.didCacheRewardedVideoEvent = null;
-        ChartboostAndroidManager.didFailToLoadRewardedVideoEvent = null;
-        ChartboostAndroidManager.didFinishRewardedVideoEvent = null;
-        ChartboostAndroidManager.didCompleteRewardedVideoEvent = null;
-        ChartboostAndroidManager.didFailToLoadUrlEvent = null;
-    }
 }
 
-// The plug-in's events: plain delegates so that HostReset can drop the handlers of a world that is gone.
 public static class ChartboostAndroidManager
 {
     public static Action<string> didCacheInterstitialEvent;

@@ -72,19 +72,9 @@ public static class EtceteraAndroid
                 }
         return false;
     }
-
-    public static void HostReset()
-    {
-        Alerts.Clear();
-        OpenAlerts.Clear();
-        Mails.Clear();
-        ProgressDialogHides = 0;
-        EtceteraAndroidManager.alertButtonClickedEvent = null;
-    }
 }
 
 public static class EtceteraAndroidManager
 {
-    // A plain delegate (not an event) so that HostReset can drop the handlers of a world that is gone.
     public static Action<string> alertButtonClickedEvent;
 }

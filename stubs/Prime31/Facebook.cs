@@ -72,20 +72,8 @@ public static class FacebookAndroid
         FacebookManager.shareDialogSucceededEvent?.Invoke(result);
         return true;
     }
-
-    public static void HostReset()
-    {
-        Person = null;
-        SessionOpen = Initialized = shareDialogOpen = false;
-        ShareDialogs.Clear();
-        FacebookManager.sessionOpenedEvent = null;
-        FacebookManager.loginFailedEvent = null;
-        FacebookManager.shareDialogSucceededEvent = null;
-        FacebookManager.shareDialogFailedEvent = null;
-    }
 }
 
-// The plug-in's events: plain delegates (not events) so that HostReset can drop the handlers of a world that is gone.
 public static class FacebookManager
 {
     public static Action sessionOpenedEvent;

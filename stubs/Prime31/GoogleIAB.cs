@@ -76,26 +76,8 @@ public static class GoogleIAB
     {
         owned.Add(productId);
     }
-
-    public static void HostReset()
-    {
-        Calls.Clear();
-        owned.Clear();
-        paid.Clear();
-        TestQueryError = null;
-        GoogleIABManager.billingSupportedEvent = null;
-        GoogleIABManager.billingNotSupportedEvent = null;
-        GoogleIABManager.queryInventorySucceededEvent = null;
-        GoogleIABManager.queryInventoryFailedEvent = null;
-        GoogleIABManager.purchaseCompleteAwaitingVerificationEvent = null;
-        GoogleIABManager.purchaseSucceededEvent = null;
-        GoogleIABManager.purchaseFailedEvent = null;
-        GoogleIABManager.consumePurchaseSucceededEvent = null;
-        GoogleIABManager.consumePurchaseFailedEvent = null;
-    }
 }
 
-// The plug-in's events: plain delegates so that HostReset can drop the handlers of a world that is gone.
 public static class GoogleIABManager
 {
     public static Action billingSupportedEvent;

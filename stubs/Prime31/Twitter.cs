@@ -54,18 +54,8 @@ public static class TwitterAndroid
             TwitterManager.requestDidFailEvent?.Invoke("Status update failed");
         return true;
     }
-
-    public static void HostReset()
-    {
-        ConsumerKey = ConsumerSecret = UserName = pendingPost = null;
-        LoginDialogs = 0;
-        Posts.Clear();
-        TwitterManager.requestDidFinishEvent = null;
-        TwitterManager.requestDidFailEvent = null;
-    }
 }
 
-// The plug-in's events: plain delegates so that HostReset can drop the handlers of a world that is gone.
 public static class TwitterManager
 {
     public static Action<object> requestDidFinishEvent;

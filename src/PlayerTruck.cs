@@ -1912,7 +1912,7 @@ public class PlayerTruck : MonoBehaviour
             rectShield = GameEngine.GetBoundingRect(goShield, goGameCamGUI.camera, new Rect(30f, 10f, 30f, 10f));
             rectHealth = GameEngine.GetBoundingRect(goHealth, goGameCamGUI.camera, new Rect(30f, 10f, 30f, 10f));
         }
-        else if (Screen.width == 1136 || (goGameCamGUI.camera.aspect.ToString() == "1.777778"))
+        else if (Screen.width == 1136 || (goGameCamGUI.camera.aspect.ToString("G7") == "1.777778"))
         {
             rectPauseButton = GameEngine.GetBoundingRect(pauseButton, goGameCamGUI.camera, new Rect(20f, 20f, 40f, 20f));
             rectNitro = GameEngine.GetBoundingRect(goNitro, goGameCamGUI.camera, new Rect(40f, 20f, 30f, 20f));

@@ -19,10 +19,5 @@ namespace UnityEngine
         {
             Console.WriteLine("Error: " + message);
         }
-
-        public static void LogException(Exception exception)
-        {
-            Console.WriteLine("Exception: " + exception);
-        }
     }
 }

@@ -91,16 +91,6 @@ namespace UnityEngine
             Step((int)Math.Ceiling(seconds / deltaTime - 1e-4), deltaTime);
         }
 
-        public static void Log(string message)
-        {
-            Console.WriteLine(message);
-        }
-
-        public static void Pause(bool paused)
-        {
-            World.Broadcast("OnApplicationPause", paused);
-        }
-
         // The screen point of the target's centre, seen by the frontmost enabled camera that shows it.
         public static Vector2 ScreenPointOf(GameObject target)
         {
@@ -148,11 +138,6 @@ namespace UnityEngine
         public static void SetAxis(string name, float value)
         {
             Input.SetAxis(name, value);
-        }
-
-        public static void SetKey(KeyCode key, bool down)
-        {
-            Input.SetKey(key, down);
         }
 
         public static void TypeText(string text)

@@ -65,7 +65,6 @@ namespace UnityEngine
     public sealed class Input
     {
         static readonly Queue<(Vector2, TouchPhase)> pointer = new Queue<(Vector2, TouchPhase)>();
-        static readonly HashSet<KeyCode> keysSet = new HashSet<KeyCode>(), keysHeld = new HashSet<KeyCode>(), keysBefore = new HashSet<KeyCode>();
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         static Touch[] current = new Touch[0];
         static bool mouseHeld, mouseDown, mouseUp;
@@ -110,27 +109,9 @@ namespace UnityEngine
             return axes.TryGetValue(axisName, out float v) ? v : 0f;
         }
 
-        public static bool GetKey(KeyCode key)
-        {
-            return keysHeld.Contains(key);
-        }
-
-        public static bool GetKeyDown(KeyCode key)
-        {
-            return keysHeld.Contains(key) && !keysBefore.Contains(key);
-        }
-
-        public static bool GetKeyUp(KeyCode key)
-        {
-            return !keysHeld.Contains(key) && keysBefore.Contains(key);
-        }
-
         internal static void Reset()
         {
             pointer.Clear();
-            keysSet.Clear();
-            keysHeld.Clear();
-            keysBefore.Clear();
             axes.Clear();
             current = new Touch[0];
             mouseHeld = mouseDown = mouseUp = false;
@@ -148,21 +129,9 @@ namespace UnityEngine
             axes[name] = value;
         }
 
-        internal static void SetKey(KeyCode key, bool down)
-        {
-            if (down)
-                keysSet.Add(key);
-            else
-                keysSet.Remove(key);
-        }
-
         // The input seen by this frame: the next queued pointer state, if any.
         internal static void BeginFrame()
         {
-            keysBefore.Clear();
-            keysBefore.UnionWith(keysHeld);
-            keysHeld.Clear();
-            keysHeld.UnionWith(keysSet);
             mouseDown = mouseUp = false;
             current = new Touch[0];
             if (pointer.Count == 0)

@@ -7,28 +7,11 @@ namespace UnityEngine
     {
         internal bool awoken, started, live;
 
-        public bool useGUILayout = true;
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             return World.StartCoroutine(this, routine, null);
         }
 
-        public Coroutine StartCoroutine(string methodName, object value = null)
-        {
-            object r = World.Call(this, methodName, value, out bool found);
-            return r is IEnumerator routine ? World.StartCoroutine(this, routine, methodName) : null;
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            World.StopCoroutines(this, methodName);
-        }
-
-        public void StopAllCoroutines()
-        {
-            World.StopCoroutines(this, null);
-        }
 
         public void Invoke(string methodName, float time)
         {
@@ -53,11 +36,6 @@ namespace UnityEngine
         public bool IsInvoking(string methodName)
         {
             return World.IsInvoking(this, methodName);
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
         }
     }
 }

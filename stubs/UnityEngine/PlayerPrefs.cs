@@ -84,26 +84,11 @@ namespace UnityEngine
             return null;
         }
 
-        public static void SetInt(string key, int value)
-        {
-            Set(key, "i:" + value.ToString(CultureInfo.InvariantCulture));
-        }
-
         public static void SetFloat(string key, float value)
         {
             Set(key, "f:" + value.ToString("R", CultureInfo.InvariantCulture));
         }
 
-        public static void SetString(string key, string value)
-        {
-            Set(key, "s:" + value);
-        }
-
-        public static int GetInt(string key, int defaultValue = 0)
-        {
-            string v = Get(key, 'i');
-            return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture);
-        }
 
         public static float GetFloat(string key, float defaultValue = 0f)
         {
@@ -111,26 +96,9 @@ namespace UnityEngine
             return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture);
         }
 
-        public static string GetString(string key, string defaultValue = "")
-        {
-            return Get(key, 's') ?? defaultValue;
-        }
-
         public static bool HasKey(string key)
         {
             return Values.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            if (Values.Remove(key))
-                Save();
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
         }
     }
 }

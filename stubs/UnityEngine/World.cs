@@ -121,13 +121,6 @@ namespace UnityEngine
             return list;
         }
 
-        internal static void Broadcast(string name, object arg = null)
-        {
-            foreach (MonoBehaviour mb in Live())
-                if (mb.live && !mb.destroyed && Methods(mb.GetType(), name).Length > 0)
-                    Message(mb, name, arg);
-        }
-
         // ---- life cycle ----
 
         internal static void ComponentAdded(Component c)

@@ -13,10 +13,14 @@ namespace Example
     /// </summary>
     public static class Program
     {
+        /// <summary>The game-service stand-in the start runs.</summary>
+        public static GameServiceServer Service;
+
         public static int Main(string[] args)
         {
             using (GameServiceServer service = new GameServiceServer())
             {
+                Service = service;
                 service.Start();
                 service.AdSettings = System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "Resources/Config/PreLoadAdsSettings.xml"));
                 UseService(service.ProxyUrl);

@@ -121,12 +121,7 @@ namespace Example
 
         static void BuildPlayScreen()
         {
-            GameObject guiCam = new GameObject("GUICam");
-            guiCam.transform.position = new Vector3(1000f, 0f, -10f);
-            Camera cam = guiCam.AddComponent<Camera>();
-            cam.orthographic = true;
-            cam.depth = 2f;
-            cam.cullingMask = 1 << GamePlayLayer;
+            GuiCamera("GUICam", 1000f, 2f, GamePlayLayer);
 
             GameObject ui = UIObject("GamePlay_UI", null, 0f, 0f);
             string[] powers = { "01_Health", "02_Shield", "03_Nitro" };

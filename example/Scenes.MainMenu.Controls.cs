@@ -13,13 +13,8 @@ namespace Example
         /// </summary>
         static partial void AddMainMenuControls()
         {
-            GameObject camObject = new GameObject("ControlsCam");
-            camObject.tag = "GUICamera";
-            camObject.transform.position = new Vector3(100f, 0f, -10f);
-            Camera cam = camObject.AddComponent<Camera>();
-            cam.orthographic = true;
-            cam.depth = 3f;
-            cam.cullingMask = 1 << ControlsLayer;
+            Camera cam = GuiCamera("ControlsCam", 100f, 3f, ControlsLayer);
+            cam.gameObject.tag = "GUICamera";
 
             // The wheel finds its children by path in Awake, so they come before the script.
             GameObject wheel = ControlsObject("MusicWheel", null, new Vector3(101f, 3f, 0f));

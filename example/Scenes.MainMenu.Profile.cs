@@ -19,13 +19,8 @@ namespace Example
             service.Service = WebServiceMode.Live;
             service.ServiceKey = "API_KEY_PLACEHOLDER";
 
-            GameObject camObject = new GameObject("ProfileMenuCam");
-            camObject.transform.position = new Vector3(-100f, 0f, -10f);
-            Camera cam = camObject.AddComponent<Camera>();
-            cam.orthographic = true;
+            Camera cam = GuiCamera("ProfileMenuCam", -100f, 5f, ProfileLayer);
             cam.orthographicSize = 10f;
-            cam.depth = 5f;
-            cam.cullingMask = 1 << ProfileLayer;
 
             GameObject root = ProfilePart("Profile", null, null, -100f, 0f, 0f);
             ProfileMainMenu panel = root.AddComponent<ProfileMainMenu>();

@@ -13,12 +13,7 @@ namespace Example
         /// </summary>
         static partial void AddMainMenuStore()
         {
-            GameObject camObject = new GameObject("StoreCam");
-            camObject.transform.position = new Vector3(200f, 0f, -10f);
-            Camera cam = camObject.AddComponent<Camera>();
-            cam.orthographic = true;
-            cam.depth = 2f;
-            cam.cullingMask = 1 << StoreLayer;
+            Camera cam = GuiCamera("StoreCam", 200f, 2f, StoreLayer);
 
             string[,] products =
             {

@@ -25,6 +25,18 @@ namespace Example
             AddMainMenuControls();
         }
 
+        /// <summary>An orthographic camera at x, 10 in front of its objects, that draws only the given layer.</summary>
+        static Camera GuiCamera(string name, float x, float depth, int layer)
+        {
+            GameObject go = new GameObject(name);
+            go.transform.position = new Vector3(x, 0f, -10f);
+            Camera cam = go.AddComponent<Camera>();
+            cam.orthographic = true;
+            cam.depth = depth;
+            cam.cullingMask = 1 << layer;
+            return cam;
+        }
+
         static partial void AddMainMenuProfilePanel();
         static partial void AddMainMenuStore();
         static partial void AddMainMenuControls();

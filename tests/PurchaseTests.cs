@@ -61,6 +61,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void OnlyATouchBegunAndEndedOnAButtonActs()
+        {
+            OpenMainMenu();
+            Host.Swipe(Host.ScreenPointOf(GameObject.Find("RestorePurchase")), Host.ScreenPointOf(GameObject.Find("BuyNoAds")));
+            Host.Step(7);
+            Assert.Empty(GoogleIAB.Calls);
+            Tap("BuyNoAds");
+            Assert.Equal(new[] { Query, "purchaseProduct " + NoAds }, GoogleIAB.Calls);
+        }
+
+        [Fact]
         public void PaidPacksUnlockAndSaveAndOwningEveryPackSetsTheCombo()
         {
             OpenMainMenu();

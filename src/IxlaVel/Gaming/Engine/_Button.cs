@@ -3,7 +3,7 @@ using UnityEngine;
 namespace IxlaVel.Gaming.Engine
 {
     /// <summary>
-    /// A button with a collider. A tap released on it, as seen through Cam (else the top camera that
+    /// A button with a collider. A tap begun and released on it, as seen through Cam (else the top camera that
     /// draws its layer), while its Layer is GameEngine.CurrentLayer and buttons are not disabled
     /// ("DisableButtons" until "EnableButtons"), plays its sound when Event.IsSound (Event.SFXClipNo,
     /// else the click PGS.ClickClipNo) and posts the notification Event.Function with Event.EventData
@@ -22,6 +22,7 @@ namespace IxlaVel.Gaming.Engine
         private static bool isButtonsDisabled;
         private bool isSelected;
         private bool isDisabled;
+        private bool isTouchBegan;
 
         public bool IsSelected
         {
@@ -56,24 +57,12 @@ namespace IxlaVel.Gaming.Engine
 
         void Update()
         {
-            if (isButtonsDisabled || GameEngine.CurrentLayer != Layer || !_IxlaVelInput.IsTouchUp)
+            if (_IxlaVelInput.IsTouchDown)
+                isTouchBegan = IsTouched(_IxlaVelInput.TouchDown);
+            if (!_IxlaVelInput.IsTouchUp || !isTouchBegan)
                 return;
-            Camera cam = Cam;
-            if (!cam)
-            {
-                foreach (Camera c in FindObjectsOfType(typeof(Camera)))
-                {
-                    if (c.enabled && (c.cullingMask & (1 << gameObject.layer)) != 0 && (!cam || c.depth > cam.depth))
-                        cam = c;
-                }
-                if (!cam)
-                    return;
-            }
-            // _IxlaVelInput counts y from the top; the camera's screen points count it from the bottom.
-            Vector2 point = _IxlaVelInput.TouchUp;
-            Ray ray = cam.ScreenPointToRay(new Vector3(point.x, Screen.height - point.y, 0f));
-            RaycastHit hit;
-            if (Physics.Raycast(ray, out hit, cam.farClipPlane, cam.cullingMask) && hit.collider.gameObject == gameObject)
+            isTouchBegan = false;
+            if (!isButtonsDisabled && GameEngine.CurrentLayer == Layer && IsTouched(_IxlaVelInput.TouchUp))
             {
                 if (Event.IsSound)
                 {
@@ -83,6 +72,25 @@ namespace IxlaVel.Gaming.Engine
                 Event.EventData.Container = gameObject;
                 NotificationCentre.PostNotification(new Notification(this, Event.Function, Event.EventData));
             }
+        }
+
+        private bool IsTouched(Vector2 point)
+        {
+            Camera cam = Cam;
+            if (!cam)
+            {
+                foreach (Camera c in FindObjectsOfType(typeof(Camera)))
+                {
+                    if (c.enabled && (c.cullingMask & (1 << gameObject.layer)) != 0 && (!cam || c.depth > cam.depth))
+                        cam = c;
+                }
+                if (!cam)
+                    return false;
+            }
+            // _IxlaVelInput counts y from the top; the camera's screen points count it from the bottom.
+            Ray ray = cam.ScreenPointToRay(new Vector3(point.x, Screen.height - point.y, 0f));
+            RaycastHit hit;
+            return Physics.Raycast(ray, out hit, cam.farClipPlane, cam.cullingMask) && hit.collider.gameObject == gameObject;
         }
 
         void DisableButtons()

@@ -18,7 +18,7 @@ namespace Example
 
         public static int Main(string[] args)
         {
-            using (GameServiceServer service = new GameServiceServer())
+            using (GameServiceServer service = GameServiceServer.FromEnvironment())
             {
                 Service = service;
                 service.Start();

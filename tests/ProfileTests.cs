@@ -192,6 +192,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnAccountInTheServicesFileLogsInAfterTheServiceRestarts()
+        {
+            string file = System.IO.Path.Combine(DataPath, "accounts.json");
+            string userID;
+            using (GameService.GameServiceServer first = new GameService.GameServiceServer(0, file))
+                userID = first.AddAccount("bob@example.com", "secret1", "Bob", "Ray").UserID;
+            using (GameService.GameServiceServer kept = new GameService.GameServiceServer(0, file))
+            {
+                kept.Start();
+                Example.Program.UseService(kept.ProxyUrl);
+                StartGame();
+                LogIn("bob@example.com", "secret1");
+                EntersTheGame();
+                Assert.Equal(new[] { userID, "Bob" }, new[] { PGS.CurrentProfile.UserID, PGS.CurrentProfile.FirstName });
+            }
+        }
+
+        [Fact]
         public void LogInChecksTheFieldsThenTheService()
         {
             StartGame();

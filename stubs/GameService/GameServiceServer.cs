@@ -1,6 +1,6 @@
 // Stand-in for the game's web service (api.php actions, the IP look-ups and the ad settings service): a small
 // HTTP server on 127.0.0.1 that the HTTP proxy setting points the game's requests at. It answers by the URL's
-// path and query, whatever the host, and keeps the accounts it is given in memory.
+// path and query, whatever the host, and keeps the accounts it is given in memory, and in a file when it has one.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -9,6 +9,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.Json;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -26,19 +27,44 @@ namespace GameService
     {
         public const string DateFormat = "dd-MMM-yyyy HH:mm:ss";
 
+        private static readonly JsonSerializerOptions jsonOptions = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true };
         private readonly TcpListener listener;
         private readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>(StringComparer.OrdinalIgnoreCase);
+        private readonly string accountsFile;
         private int lastUserID;
         private volatile bool stopped;
 
-        public GameServiceServer(int port = 0)
+        /// <summary>accountsFile: a JSON file that keeps the accounts between starts, read here if it exists and
+        /// written whenever an account changes; null keeps them in memory only.</summary>
+        public GameServiceServer(int port = 0, string accountsFile = null)
         {
+            this.accountsFile = accountsFile;
+            if (accountsFile != null && File.Exists(accountsFile))
+            {
+                foreach (Account account in JsonSerializer.Deserialize<List<Account>>(File.ReadAllText(accountsFile), jsonOptions))
+                {
+                    accounts[account.EmailID] = account;
+                    lastUserID = Math.Max(lastUserID, int.Parse(account.UserID, CultureInfo.InvariantCulture));
+                }
+            }
             listener = new TcpListener(IPAddress.Loopback, port);
             Port = port;
             Country = RegionInfo.CurrentRegion.Name == "IV" ? string.Empty : RegionInfo.CurrentRegion.ThreeLetterISORegionName;
             VerificationPeriod = TimeSpan.FromDays(1);
             Requests = new List<string>();
             Files = new Dictionary<string, byte[]>();
+        }
+
+        /// <summary>A server with the settings of the environment: GAME_SERVICE_ACCOUNTS, its accounts file (default
+        /// &lt;temp&gt;/game-service/accounts.json), and GAME_SERVICE_VERIFICATION, its verification period in seconds (default a day).</summary>
+        public static GameServiceServer FromEnvironment(int port = 0)
+        {
+            GameServiceServer server = new GameServiceServer(port, Environment.GetEnvironmentVariable("GAME_SERVICE_ACCOUNTS")
+                ?? Path.Combine(Path.GetTempPath(), "game-service", "accounts.json"));
+            string seconds = Environment.GetEnvironmentVariable("GAME_SERVICE_VERIFICATION");
+            if (seconds != null)
+                server.VerificationPeriod = TimeSpan.FromSeconds(double.Parse(seconds, CultureInfo.InvariantCulture));
+            return server;
         }
 
         public int Port { get; private set; }
@@ -95,7 +121,10 @@ namespace GameService
         {
             Account account = GetAccount(email);
             if (account != null)
+            {
                 account.Verified = true;
+                Save();
+            }
             return account != null;
         }
 
@@ -114,7 +143,19 @@ namespace GameService
                 ProfileType = profileType, Verified = verified, Created = DateTime.UtcNow
             };
             accounts[email] = account;
+            Save();
             return account;
+        }
+
+        private void Save()
+        {
+            if (accountsFile == null)
+                return;
+            lock (accounts)
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(accountsFile)));
+                File.WriteAllText(accountsFile, JsonSerializer.Serialize(accounts.Values, jsonOptions));
+            }
         }
 
         #region HTTP
@@ -335,6 +376,7 @@ namespace GameService
                             return Json("code", "302");
                         account.Firstname = Get(q, "Firstname");
                         account.Lastname = Get(q, "Lastname");
+                        Save();
                         return Json("code", "102");
                     case "forgot_password":
                         return Json("code", account != null ? "104" : "304");
@@ -344,13 +386,17 @@ namespace GameService
                         if (!string.Equals(account.Passcode, Get(q, "Current"), StringComparison.OrdinalIgnoreCase))
                             return Json("code", "201");
                         account.Passcode = Get(q, "New").ToLowerInvariant();
+                        Save();
                         return Json("code", "103");
                     case "device_details":
                         string device = Get(q, "UDID").Length > 0 ? Get(q, "UDID") : Get(q, "MacAddress");
                         if (account == null || device.Length == 0 || Get(q, "Platform").Length == 0)
                             return Json("code", "201");
                         if (!account.Devices.Contains(device))
+                        {
                             account.Devices.Add(device);
+                            Save();
+                        }
                         return Json("code", "100");
                 }
             }

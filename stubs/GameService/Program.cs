@@ -1,5 +1,6 @@
 // Stand-in for the game's web service, run on its own:
 // GameService [port] [--account email,password,first,last[,unverified]]... [--ads settingsFile]
+// with the settings GAME_SERVICE_ACCOUNTS and GAME_SERVICE_VERIFICATION (see GameServiceServer.FromEnvironment).
 using System;
 using System.IO;
 using System.Threading;
@@ -11,7 +12,7 @@ namespace GameService
         public static int Main(string[] args)
         {
             int port = 8765;
-            using (GameServiceServer server = new GameServiceServer(args.Length > 0 && int.TryParse(args[0], out port) ? port : 8765))
+            using (GameServiceServer server = GameServiceServer.FromEnvironment(args.Length > 0 && int.TryParse(args[0], out port) ? port : 8765))
             {
                 for (int i = 0; i + 1 < args.Length; i++)
                 {

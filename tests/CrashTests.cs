@@ -13,7 +13,7 @@ namespace Game.Tests
         static GameObject Find(string path) { return GameObject.Find(path); }
         static string Text(string path) { return Find(path).GetComponent<TextMesh>().text; }
 
-        // Through the first scene to a level after its cut-scene, all help seen; the world spawns nothing more and its traffic is gone.
+        // Through the first scene to a level after its cut-scene, all help seen, on a quiet road.
         static void StartLevel(string level = "mountain", bool login = false)
         {
             Application.LoadLevel(Example.Scenes.First);
@@ -27,6 +27,12 @@ namespace Game.Tests
             p.IsObstacleHelp = p.IsShowHelp = p.IsJumpHelp = p.IsControlHelp = p.IsFinalHelpText = false;
             Application.LoadLevel(level);
             Host.Step();
+            QuietRoad();
+        }
+
+        // Once the level's cut-scene is over: the world spawns nothing more and its traffic is gone.
+        static void QuietRoad()
+        {
             Assert.True(RunUntil(() => !PlayerTruck.IsStartAnimPlaying, 5f));
             Find("00_ScriptObject_SS").GetComponent<ResourcesLoad>().CancelInvoke();
             foreach (string tag in new[] { "tagGameOverCar", "tagGameOverTruck" })
@@ -61,6 +67,31 @@ namespace Game.Tests
             Host.Step(3);
             Hit("tagGameOverMine");
             return RunUntil(() => Find("Gameplay_ScoreUI/_submitScore") != null, 12f);
+        }
+
+        [Fact]
+        public void PlayInTheMainMenuGoesThroughTheLoadingSceneAndTheLoggedInPlayersRunReportsToTheBoard()
+        {
+            // A player who saved their log-in (and has seen the help) starts the game and reaches the main menu.
+            string id = Service.AddAccount("ann@example.com", "secret1", "Ann", "Lee").UserID;
+            PGS.CurrentProfile = new Profile { UserID = id, EMailID = "ann@example.com", FirstName = "Ann", LastName = "Lee", RegType = "EMail", Status = "login", IsVerified = "Yes" };
+            PGS.IsEncrypt = false;
+            Assert.True(PGS.SaveLoginInformation());
+            Application.LoadLevel(Example.Scenes.First);
+            Assert.True(RunUntil(() => Application.loadedLevelName == "mainmenu"), "scene " + Application.loadedLevelName);
+            PGS pgs = Find("PGS").GetComponent<PGS>();
+            PlayerPreferance p = PGS.PlayerProgress;
+            p.IsObstacleHelp = p.IsShowHelp = p.IsJumpHelp = p.IsControlHelp = p.IsFinalHelpText = false;
+
+            Assert.True(Example.Commands.Run("play mountain"));
+            Assert.Equal("DummyScene", Application.loadedLevelName);
+            Assert.True(RunUntil(() => Application.loadedLevelName == "mountain", 3f));
+            Assert.Contains(FuseAPI.Events, e => e.Name == "Level" && (string)e.Data["Played"] == "mountain");
+            Assert.Same(pgs, Find("PGS").GetComponent<PGS>());
+            Assert.Equal("ann@example.com", PGS.CurrentProfile.EMailID);
+            QuietRoad();
+            Assert.True(EndRunAt(3f));
+            Assert.Equal("Ann Lee", PGS.PlayerProgress.LocalLeaderboards.Get("cmt2highscores").Scores[0].Name);
         }
 
         [Fact]

@@ -26,6 +26,9 @@ namespace Example
                 UseService(service.ProxyUrl);
                 Console.WriteLine("[host] game service stand-in at " + service.ProxyUrl);
                 Host.DataPath = Environment.GetEnvironmentVariable("GAME_DATA") ?? System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-data");
+                string[] screen = (Environment.GetEnvironmentVariable("GAME_SCREEN") ?? "1280x720").Split('x');
+                Host.ScreenWidth = int.Parse(screen[0]);
+                Host.ScreenHeight = int.Parse(screen[1]);
                 Host.Reset();
                 Scenes.RegisterAll();
                 Application.LoadLevel(args.Length > 0 ? args[0] : Scenes.First);

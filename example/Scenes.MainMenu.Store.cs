@@ -1,3 +1,4 @@
+using System;
 using IxlaVel.Gaming.Engine;
 using UnityEngine;
 
@@ -27,6 +28,7 @@ namespace Example
                 StoreButton(products[i, 0], "PurchaseItem", products[i, 1], cam, i % 2 == 0 ? 198.6f : 201.4f, 4f - i / 2);
             }
             StoreButton("RestorePurchase", "RestorePurchase", string.Empty, cam, 200f, 0f);
+            new GameObject("StoreMessageBox").AddComponent<StoreMessageBox>();
         }
 
         static void StoreButton(string name, string function, string data, Camera cam, float x, float y)
@@ -38,6 +40,26 @@ namespace Example
             Button button = go.AddComponent<Button>();
             button.Cam = cam;
             button.Event = new ButtonEvent { Function = function, IsSound = true, EventData = new ButtonEventArgs { Data = data } };
+        }
+    }
+
+    /// <summary>The menu's message box for the store's results, which GoogleInApps posts for the menu's script (not in the project): the start prints them.</summary>
+    public class StoreMessageBox : MonoBehaviour
+    {
+        void Awake()
+        {
+            NotificationCentre.AddObserver(this, "InAppPurchaseSuccess");
+            NotificationCentre.AddObserver(this, "InAppOtherMessage");
+        }
+
+        void InAppPurchaseSuccess(object message)
+        {
+            Console.WriteLine("[store] " + ((string)message).Replace("\n\n", " ").Replace('\n', ' '));
+        }
+
+        void InAppOtherMessage(object message)
+        {
+            InAppPurchaseSuccess(message);
         }
     }
 }

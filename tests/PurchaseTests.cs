@@ -52,9 +52,13 @@ namespace Game.Tests
         public void BuyTapQueriesTheConfigsProductsThenBuysAndAnUnpaidPurchaseFails()
         {
             OpenMainMenu();
-            Tap("BuyNoAds");
+            System.IO.TextWriter console = System.Console.Out;
+            System.IO.StringWriter printed = new System.IO.StringWriter();
+            System.Console.SetOut(printed);
+            try { Tap("BuyNoAds"); } finally { System.Console.SetOut(console); }
 
             Assert.Equal(new[] { Query, "purchaseProduct " + NoAds }, GoogleIAB.Calls);
+            Assert.Contains("[store] Sorry! Purchase has been failed! Try Again...", printed.ToString()); // the start's message box
             Assert.Equal(new[] { "Sorry!\n\nPurchase has been failed!\nTry Again..." }, messages.Other);
             Assert.Equal("Failed", StoreEvents()[0].Data[NoAds]);
             Assert.True(PGS.PlayerProgress.IsShowAds);

@@ -143,9 +143,13 @@ namespace Example
             UIObject("Text", UIObject("09_Coins", ui, -2f, 4.3f), 0f, 0f).AddComponent<TextMesh>();
             UIObject("Text", UIObject("10_Distance", ui, 0f, 4.3f), 0f, 0f).AddComponent<TextMesh>();
             GameObject pause = UIObject("08_PauseMenu", ui, 0f, 0f);
-            UIObject("01_Resume", pause, 0f, 1.5f).AddComponent<MeshRenderer>();
-            UIObject("02_Restart", pause, 0f, 0f).AddComponent<MeshRenderer>();
-            UIObject("03_MainMenu", pause, 0f, -1.5f).AddComponent<MeshRenderer>();
+            // Wide and tall enough that PlayerTruck's tap rects, 20 px in from each side, keep a size on every screen.
+            foreach (string[] b in new[] { new[] { "01_Resume", "2.5" }, new[] { "02_Restart", "0" }, new[] { "03_MainMenu", "-2.5" } })
+            {
+                GameObject item = UIObject(b[0], pause, 0f, float.Parse(b[1]));
+                item.AddComponent<MeshRenderer>();
+                item.transform.localScale = new Vector3(4f, 1.5f, 1f);
+            }
             UIButton("11_Sound", pause, 2f, 3f, "PauseMenu", "SoundButton");
 
             GameObject help = UIObject("HelpUI", null, 0f, 0f);
@@ -159,6 +163,7 @@ namespace Example
             foreach (string name in new[] { "_2xCoinCollected", "_healthImproved", "_healthNotRequire", "_magnetCollected", "_nitroNotAvailable", "_notEnoughCoin", "_shieldNotAvailable" })
             {
                 GameObject message = UIObject(name, messages, 0f, 0f);
+                message.transform.localScale = Vector3.zero; // unseen until PlayerTruck zooms it in from scale 2; Zoom_Fade ends it at 0 again
                 message.AddComponent<Zoom_Fade>();
                 GameObject text = UIObject("Text", message, 0f, 0f);
                 text.AddComponent<MeshRenderer>();
@@ -187,10 +192,14 @@ namespace Example
         {
             Animation animation = truck.AddComponent<Animation>();
             animation.AddClip(Clip("wheel", 1f, WrapMode.Loop), "wheel");
-            foreach (string name in new[] { "jump", "mineblast", "fallDown", "carCollision", "roadBlockCollide", "BackLook" })
+            foreach (string name in new[] { "mineblast", "fallDown", "carCollision", "roadBlockCollide", "BackLook" })
             {
                 animation.AddClip(Clip(name, 1f), name);
             }
+            // The jump lifts the truck 6 over the road for most of its second: over a car and a train's wagons.
+            AnimationClip jump = Clip("jump", 1f);
+            jump.SetCurve("", typeof(Transform), "localPosition.y", new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.2f, 6f), new Keyframe(0.8f, 6f), new Keyframe(1f, 0f)));
+            animation.AddClip(jump, "jump");
             foreach (string name in new[] { "balance_1", "balance_2", "skid_1", "skid_2", "LTrun", "RTurn" })
             {
                 animation.AddClip(Clip(name, 0.5f), name);

@@ -71,7 +71,7 @@ namespace Game.Tests
             AudioSource sfx = StartFirstScene("SFXController");
             PGS.PlayerProgress.SFXVolume = 0.6f;
             PGS.PlayerProgress.IsSFX = false;
-            Application.LoadLevel("ProfileUI");
+            Application.LoadLevel("ProfileUILandscape");
             Host.Step(2);
             Tap("BGEMailLI");
             Assert.Equal("Touch", sfx.clip.name);
@@ -163,8 +163,8 @@ namespace Game.Tests
             Assert.Equal(new Vector2(-2f, 2f), slider.vLimits);
             Assert.Equal(0f, thumb.position.x, 4);
 
-            // 128 pixels a unit: x 488 is world 1, three quarters along the limits.
-            Assert.Equal(0.75f, slider.Slide(488f), 4);
+            // 72 pixels a unit: x 712 is world 1, three quarters along the limits.
+            Assert.Equal(0.75f, slider.Slide(712f), 4);
             Assert.Equal(1f, thumb.position.x, 4);
 
             Assert.Equal(0f, slider.Slide(0f));
@@ -190,7 +190,7 @@ namespace Game.Tests
             Host.Step();
             Assert.Equal(new Rect(0f, 0f, 90f, 90f), gui.pixelInset);
 
-            Host.Swipe(new Vector2(117f, 173f), new Vector2(20f, 173f));
+            Host.Swipe(new Vector2(173f, 117f), new Vector2(76f, 117f));
             Host.Step(5);
             Assert.True(stick.IsFingerDown);
             Assert.Equal(new Rect(-97f, 0f, 90f, 90f), gui.pixelInset);
@@ -204,8 +204,8 @@ namespace Game.Tests
         [Fact]
         public void JoystickTouchZoneFollowsZoneTypeBorderAndBuffer()
         {
-            // 720x1280: the texture is at (72, 1062, 90, 90) from the top left; probes in GUI space.
-            var probes = new[] { ('a', 117f, 1107f), ('b', 600f, 1107f), ('c', 117f, 100f), ('d', 600f, 100f), ('e', 20f, 1107f), ('f', 117f, 620f) };
+            // 1280x720: the texture is at (128, 558, 90, 90) from the top left; probes in GUI space.
+            var probes = new[] { ('a', 173f, 603f), ('b', 1000f, 603f), ('c', 173f, 100f), ('d', 1000f, 100f), ('e', 20f, 603f), ('f', 173f, 340f) };
             var expected = new[] { "a", "abe", "ae", "b", "acf", "a", "cf", "cf", "d", "ae", "b", "af" };
             Joystick[] sticks = new Joystick[expected.Length];
             for (int i = 0; i < sticks.Length; i++)
@@ -243,7 +243,7 @@ namespace Game.Tests
             stick.Normalize = true;
             Host.Step();
 
-            Host.TouchAt(new Vector2(117f, 173f));
+            Host.TouchAt(new Vector2(173f, 117f));
             Host.Step();
             Assert.True(pad.IsFingerDown);
             Assert.Equal(1, pad.TapCount);
@@ -265,7 +265,7 @@ namespace Game.Tests
             Assert.Equal(1f, stick.Position.x, 4);
             Host.Step();
             Assert.Equal(Vector2.zero, stick.Position);
-            Assert.Equal(new Rect(100f, 1190f, 90f, 90f), stick.GetComponent<GUITexture>().pixelInset);
+            Assert.Equal(new Rect(100f, 630f, 90f, 90f), stick.GetComponent<GUITexture>().pixelInset);
         }
 
         [Fact]

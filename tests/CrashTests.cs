@@ -192,6 +192,7 @@ namespace Game.Tests
         {
             StartLevel();
             Assert.True(EndRunAt(3f));
+            float coins = PGS.PlayerProgress.Coins;
             Tap("B_HighScore");
             Assert.StartsWith("Oops...!\n\nGuest user", Text("_popupCheckInternet/_checkInternetPopupMsg"));
             Assert.Equal("Base", GameEngine.CurrentLayer);
@@ -208,6 +209,7 @@ namespace Game.Tests
             Assert.Equal(Find("B_Sound").GetComponent<Button>().SelectedEffect.Color, Find("B_Sound").renderer.material.color);
             Tap("B_Sound");
             Assert.True(PlayerTruck.IsSound && PGS.PlayerProgress.IsSFX);
+            Assert.True(PGS.PlayerProgress.Coins == coins && PlayerTruck.ShieldStatusInfo != ShieldStatus.Running && PlayerTruck.NitroStatusInfo != NitroStatus.Running);
 
             Find("_submitScore").transform.Find("10_Submit2CashPlay").gameObject.SetActiveRecursively(true);
             Tap("B_Submit");
@@ -226,6 +228,8 @@ namespace Game.Tests
             Button gameCenter = Find("_topScore/04_GameCenter").GetComponent<Button>();
             Assert.True(gameCenter.IsDisabled);
             Assert.Equal(gameCenter.DisabledEffect.Color, gameCenter.renderer.material.color);
+            Tap("B_Restart");
+            Assert.Equal("DummyScene", Application.loadedLevelName);
         }
 
         [Fact]

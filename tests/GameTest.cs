@@ -22,8 +22,8 @@ namespace Game.Tests
             Example.Program.UseService(Service.ProxyUrl);
             ResetStatics(typeof(PGS).Assembly);
             Host.DataPath = DataPath;
-            Host.ScreenWidth = 720;
-            Host.ScreenHeight = 1280;
+            Host.ScreenWidth = 1280;
+            Host.ScreenHeight = 720;
             Host.InternetReachable = true;
             Host.Reset();
             Example.Scenes.RegisterAll();

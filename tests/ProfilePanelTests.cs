@@ -26,7 +26,7 @@ namespace Game.Tests
             Application.LoadLevel(Example.Scenes.First);
             if (profile.Status == "logout")
             {
-                Assert.True(RunUntil(() => Application.loadedLevelName == "ProfileUI"), "scene " + Application.loadedLevelName);
+                Assert.True(RunUntil(() => Application.loadedLevelName == "ProfileUILandscape"), "scene " + Application.loadedLevelName);
                 Host.Step(2);
                 Tap("11_RegisterLetter");
             }
@@ -114,7 +114,7 @@ namespace Game.Tests
 
             Tap("05_ChangeProfile");
             Tap("05_Proceed");
-            Assert.True(RunUntil(() => Application.loadedLevelName == "ProfileUI"));
+            Assert.True(RunUntil(() => Application.loadedLevelName == "ProfileUILandscape"));
             Host.Step(2);
             Tap("11_RegisterLetter");
             Assert.True(RunUntil(() => Application.loadedLevelName == "mainmenu"));
@@ -290,7 +290,7 @@ namespace Game.Tests
             Assert.Equal(Message("107"), Text("DialogText"));
             Tap("05_Proceed");
             Assert.Equal("logout", Saved().Status);
-            Assert.True(RunUntil(() => Application.loadedLevelName == "ProfileUI"));
+            Assert.True(RunUntil(() => Application.loadedLevelName == "ProfileUILandscape"));
             Host.Step(2);
             Assert.NotNull(GameObject.Find("06_Log In"));
         }
@@ -301,7 +301,7 @@ namespace Game.Tests
             StartAs(new Profile());
             Open();
             Tap("06_Sign Up");
-            Assert.True(RunUntil(() => Application.loadedLevelName == "ProfileUI"));
+            Assert.True(RunUntil(() => Application.loadedLevelName == "ProfileUILandscape"));
             Host.Step(2);
             Assert.NotNull(GameObject.Find("09_Submit"));
         }

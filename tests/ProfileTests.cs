@@ -10,7 +10,7 @@ namespace Game.Tests
     public class ProfileTests : GameTest
     {
         /// <summary>Starts the game from its first scene and waits for the profile scene PGS opens (portrait screen).</summary>
-        static void StartGame(string until = "ProfileUI")
+        static void StartGame(string until = "ProfileUILandscape")
         {
             Application.LoadLevel(Example.Scenes.First);
             Assert.True(RunUntil(() => Application.loadedLevelName == until), "scene " + Application.loadedLevelName);
@@ -134,7 +134,7 @@ namespace Game.Tests
             Type("BGRetypePassword", "secret1");
             TapExpecting("09_Submit", "207");
             Assert.False(Asked("registration"));
-            Assert.Equal("ProfileUI", Application.loadedLevelName);
+            Assert.Equal("ProfileUILandscape", Application.loadedLevelName);
         }
 
         [Fact]
@@ -169,7 +169,7 @@ namespace Game.Tests
             StartGame();
             LogIn("bob@example.com", "wrong12");
             Assert.Equal(Message("201"), LastAlert);
-            Assert.Equal("ProfileUI", Application.loadedLevelName);
+            Assert.Equal("ProfileUILandscape", Application.loadedLevelName);
 
             LogIn("bob@example.com", "secret1");
             EntersTheGame();
@@ -242,7 +242,7 @@ namespace Game.Tests
             Assert.True(Asked("resend_verifcation"));
             Assert.Equal(Message("109"), LastAlert);
             Assert.True(Active("06_Log In"));
-            Assert.Equal("ProfileUI", Application.loadedLevelName);
+            Assert.Equal("ProfileUILandscape", Application.loadedLevelName);
 
             // Verified meanwhile: the resend answers 309; the next log-in enters the game.
             LogIn("cy@example.com", "secret1");

@@ -207,6 +207,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AJumpLiftsTheTruckOverACarAndOverACrossingsTrainWhichCounts()
+        {
+            StartLevel();
+            GameObject car = Drop("tagGameOverCar", 60f);
+            Swipe(0f, 0.25f);
+            Assert.True(RunUntil(() => TruckAt.y > 5f, 0.5f));
+            Assert.True(RunUntil(() => TruckAt.z < car.transform.position.z - 10f, 1f));
+            Assert.True(RunUntil(() => !GS.MainTruck.animation.IsPlaying("jump"), 1f));
+            Host.Step();
+            Assert.Equal(0f, TruckAt.y);
+
+            GameObject crossing = (GameObject)Object.Instantiate(Resources.Load("Prefabs/Obstacles/TrainCrossing"), new Vector3(0f, 0f, TruckAt.z - 60f), Quaternion.identity);
+            crossing.name = "TrainCrossing"; // as the world names it
+            Transform train = crossing.transform.Find("Train");
+            train.position = new Vector3(TruckAt.x, 0f, train.position.z);
+            Swipe(0f, 0.25f);
+            Assert.True(RunUntil(() => TruckAt.z < crossing.transform.position.z - 60f, 3f));
+            Assert.Equal(GS.MaxLife, PlayerTruck.Health);
+            Assert.False(PlayerTruck.IsHitTrain);
+            Assert.Equal(1, PGS.PlayerProgress.A_TrainsJumped);
+        }
+
+        [Fact]
         public void TiltSteersWithinTheRoadBoundsHeadLightsKeepTheirAngle()
         {
             StartLevel("night", controls: ControlStyle.Accelerometer);
@@ -238,7 +261,8 @@ namespace Game.Tests
             Assert.True(GameObject.Find("Follower").GetComponent<SmoothFollow>().IsShake);
             Assert.True(GameObject.Find("Player_Truck/FXPowerIn").renderer.enabled);
 
-            // Shield is not available during nitro.
+            // Shield is not available during nitro: its message, unseen until then, zooms in.
+            Assert.Equal(0f, GameObject.Find("Gameplay_Message/_shieldNotAvailable").transform.localScale.x);
             Tap("GamePlay_UI/02_Shield");
             Assert.True(MessageShown("_shieldNotAvailable"));
             Assert.Equal(400, PGS.PlayerProgress.Coins);

@@ -8,7 +8,7 @@ namespace Game.Tests
     public class StartupTests : GameTest
     {
         /// <summary>Loads the first scene and steps until a profile scene is reached; returns the scenes it went through.</summary>
-        static List<string> Start(string profileScene = "ProfileUI")
+        static List<string> Start(string profileScene = "ProfileUILandscape")
         {
             List<string> scenes = new List<string>();
             Application.LoadLevel(Example.Scenes.First);
@@ -91,14 +91,14 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AWideScreenOpensTheLandscapeProfileScene()
+        public void ATallScreenOpensThePortraitProfileScene()
         {
-            Host.ScreenWidth = 1280;
-            Host.ScreenHeight = 720;
+            Host.ScreenWidth = 720;
+            Host.ScreenHeight = 1280;
 
-            List<string> scenes = Start("ProfileUILandscape");
+            List<string> scenes = Start("ProfileUI");
 
-            Assert.DoesNotContain("ProfileUI", scenes);
+            Assert.DoesNotContain("ProfileUILandscape", scenes);
         }
 
         [Fact]
@@ -113,7 +113,7 @@ namespace Game.Tests
                 if (scenes.Contains("VideoPlay"))
                 {
                     Assert.Equal("Promo.mp4", Handheld.LastMovie);
-                    Assert.Equal("ProfileUI", scenes[scenes.IndexOf("VideoPlay") + 1]);
+                    Assert.Equal("ProfileUILandscape", scenes[scenes.IndexOf("VideoPlay") + 1]);
                     shown++;
                 }
                 else

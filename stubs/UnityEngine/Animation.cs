@@ -1,4 +1,5 @@
-// Stand-in for the game engine's API (UnityEngine), headless: clips play on the game clock; nothing is animated.
+// Stand-in for the game engine's API (UnityEngine), headless: clips play on the game clock; a clip animates only the
+// transform position curves the host gives it (straight lines between keys).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -32,17 +33,55 @@ namespace UnityEngine
         Mix = 2
     }
 
+    public struct Keyframe
+    {
+        public float time, value;
+
+        public Keyframe(float time, float value)
+        {
+            this.time = time;
+            this.value = value;
+        }
+    }
+
+    public class AnimationCurve
+    {
+        public Keyframe[] keys;
+
+        public AnimationCurve(params Keyframe[] keys)
+        {
+            this.keys = keys;
+        }
+
+        // Straight lines between the keys, held before the first and after the last.
+        public float Evaluate(float time)
+        {
+            for (int i = 1; i < keys.Length; i++)
+                if (time < keys[i].time)
+                    return Mathf.Lerp(keys[i - 1].value, keys[i].value, (time - keys[i - 1].time) / (keys[i].time - keys[i - 1].time));
+            return keys.Length == 0 ? 0f : keys[keys.Length - 1].value;
+        }
+    }
+
     public class AnimationClip : Object
     {
         // Placeholder clips last one second; the host may give a clip its real length and wrap mode.
         public float length { get; set; } = 1f;
         public WrapMode wrapMode;
+        internal readonly List<(string path, string property, AnimationCurve curve)> curves = new List<(string, string, AnimationCurve)>();
+
+        // Only the transform's "localPosition.x|y|z" are animated.
+        public void SetCurve(string relativePath, System.Type type, string propertyName, AnimationCurve curve)
+        {
+            curves.Add((relativePath, propertyName, curve));
+        }
     }
 
     public class AnimationState
     {
         internal Animation owner;
         internal bool playing;
+        internal bool sampled;
         internal float anchorClock;
         internal float anchorTime;
         float speedValue = 1f;
@@ -211,6 +250,34 @@ namespace UnityEngine
             string name = queue[0];
             queue.RemoveAt(0);
             State(name).Start(clock, 0f);
+        }
+
+        // After the scripts' Update: each playing clip sets its curves' properties at its time; a clip that stopped
+        // leaves them at its end.
+        internal void Sample()
+        {
+            Advance();
+            foreach (AnimationState s in states.Values)
+            {
+                if (s.clip.curves.Count == 0 || !(s.playing || s.sampled))
+                    continue;
+                float t = s.playing ? s.time : s.length;
+                if (s.playing && !s.Ends)
+                    t %= s.length;
+                s.sampled = s.playing;
+                foreach ((string path, string property, AnimationCurve curve) in s.clip.curves)
+                {
+                    Transform target = path.Length == 0 ? transform : transform.Find(path);
+                    if (target == null)
+                        continue;
+                    Vector3 p = target.localPosition;
+                    float v = curve.Evaluate(t);
+                    if (property == "localPosition.x") p.x = v;
+                    else if (property == "localPosition.y") p.y = v;
+                    else if (property == "localPosition.z") p.z = v;
+                    target.localPosition = p;
+                }
+            }
         }
 
         public bool isPlaying

@@ -417,6 +417,11 @@ namespace UnityEngine
             Run(Live(), "Update");
             RunInvokes();
             ResumeCoroutines(null);
+            foreach (GameObject go in Objects.ToArray())
+                if (go.activeInHierarchy && !go.destroyed)
+                    foreach (Component c in go.components.ToArray())
+                        if (c is Animation a && a.enabled)
+                            a.Sample();
             Run(Live(), "LateUpdate");
             Run(Live(), "OnGUI");
             ResumeCoroutines(typeof(WaitForEndOfFrame));

@@ -74,9 +74,12 @@ namespace Game.Tests
         {
             // A player who saved their log-in (and has seen the help) starts the game and reaches the main menu.
             string id = Service.AddAccount("ann@example.com", "secret1", "Ann", "Lee").UserID;
+            Application.LoadLevel(Example.Scenes.First);
+            PGS.SecurityKey = Find("PGS").GetComponent<PGS>().EncryptionKey;
             PGS.CurrentProfile = new Profile { UserID = id, EMailID = "ann@example.com", FirstName = "Ann", LastName = "Lee", RegType = "EMail", Status = "login", IsVerified = "Yes" };
-            PGS.IsEncrypt = false;
             Assert.True(PGS.SaveLoginInformation());
+            ResetStatics(typeof(PGS).Assembly);
+            Host.Reset();
             Application.LoadLevel(Example.Scenes.First);
             Assert.True(RunUntil(() => Application.loadedLevelName == "mainmenu"), "scene " + Application.loadedLevelName);
             PGS pgs = Find("PGS").GetComponent<PGS>();

@@ -9,7 +9,7 @@ namespace Game.Tests
     /// <summary>The profile scene: sign up, log in, verification, forgotten password, Facebook, guest play, entering the game.</summary>
     public class ProfileTests : GameTest
     {
-        /// <summary>Starts the game from its first scene and waits for the profile scene PGS opens (portrait screen).</summary>
+        /// <summary>Starts the game from its first scene and waits for the profile scene PGS opens (landscape, the start's screen).</summary>
         static void StartGame(string until = "ProfileUILandscape")
         {
             Application.LoadLevel(Example.Scenes.First);

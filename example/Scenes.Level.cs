@@ -144,9 +144,10 @@ namespace Example
             UIObject("Text", UIObject("10_Distance", ui, 0f, 4.3f), 0f, 0f).AddComponent<TextMesh>();
             GameObject pause = UIObject("08_PauseMenu", ui, 0f, 0f);
             // Wide and tall enough that PlayerTruck's tap rects, 20 px in from each side, keep a size on every screen.
-            foreach (string[] b in new[] { new[] { "01_Resume", "2.5" }, new[] { "02_Restart", "0" }, new[] { "03_MainMenu", "-2.5" } })
+            string[] items = { "01_Resume", "02_Restart", "03_MainMenu" };
+            for (int i = 0; i < items.Length; i++)
             {
-                GameObject item = UIObject(b[0], pause, 0f, float.Parse(b[1]));
+                GameObject item = UIObject(items[i], pause, 0f, 2.5f - 2.5f * i);
                 item.AddComponent<MeshRenderer>();
                 item.transform.localScale = new Vector3(4f, 1.5f, 1f);
             }

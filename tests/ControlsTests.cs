@@ -187,6 +187,10 @@ namespace Game.Tests
         {
             Joystick stick = Stick<Joystick>("Joystick", new Vector3(0.1f, 0.1f, 0f), new Rect(0f, 0f, 10f, 10f));
             GUITexture gui = stick.GetComponent<GUITexture>();
+            // A joystick of its own size in the same place follows alike and goes back on release.
+            Joystick held = Stick<Joystick>("Held", new Vector3(0.1f, 0.1f, 0f), new Rect(0f, 0f, 90f, 90f));
+            held.IsAutoScreenSize = false;
+            held.IsJoystick = true;
             Host.Step();
             Assert.Equal(new Rect(0f, 0f, 90f, 90f), gui.pixelInset);
 
@@ -194,10 +198,12 @@ namespace Game.Tests
             Host.Step(5);
             Assert.True(stick.IsFingerDown);
             Assert.Equal(new Rect(-97f, 0f, 90f, 90f), gui.pixelInset);
+            Assert.Equal(gui.pixelInset, held.GetComponent<GUITexture>().pixelInset);
             Assert.Equal(0.75f, gui.color.a);
             Host.Step();
             Assert.False(stick.IsFingerDown);
             Assert.Equal(new Rect(0f, 0f, 90f, 90f), gui.pixelInset);
+            Assert.Equal(gui.pixelInset, held.GetComponent<GUITexture>().pixelInset);
             Assert.Equal(0.05f, gui.color.a);
         }
 
@@ -238,7 +244,7 @@ namespace Game.Tests
         {
             JoystickBackup pad = Stick<JoystickBackup>("Pad", new Vector3(0.1f, 0.1f, 0f), new Rect());
             pad.IsTouchPad = true;
-            JoystickBackup stick = Stick<JoystickBackup>("Stick", Vector3.zero, new Rect(100f, 100f, 0f, 0f));
+            JoystickBackup stick = Stick<JoystickBackup>("Stick", new Vector3(0.5f, 0f, 0f), new Rect(100f, 100f, 0f, 0f));
             stick.DeadZone = new Vector2(0.2f, 0.2f);
             stick.Normalize = true;
             Host.Step();
@@ -248,24 +254,32 @@ namespace Game.Tests
             Assert.True(pad.IsFingerDown);
             Assert.Equal(1, pad.TapCount);
             Assert.Equal(0.8f, pad.GetComponent<GUITexture>().color.a);
-            Assert.Equal(new Vector2(0f, -1f), pad.Position);
-            Assert.False(stick.IsFingerDown);
+            Assert.Equal(Vector2.zero, pad.Position);
+            Assert.Equal((false, Vector2.zero), (stick.IsFingerDown, stick.Position));
             Host.Step();
             Assert.False(pad.IsFingerDown);
             Assert.Equal(0.1f, pad.GetComponent<GUITexture>().color.a);
 
-            // The stick's handle moves 0.6 of its half size right: past the dead zone, normalized to 0.5.
-            Host.Swipe(new Vector2(172f, 50f), new Vector2(400f, 50f));
+            // The pad measures a drag from where the finger went down, against half its size, and lets go on release.
+            Host.Swipe(new Vector2(173f, 117f), new Vector2(218f, 94.5f));
+            Host.Step(5);
+            Assert.Equal(new Vector2(1f, -0.5f), pad.Position);
+            Host.Step();
+            Assert.Equal(Vector2.zero, pad.Position);
+
+            // The stick is drawn at (740, 100) from the bottom left; its handle moves 0.6 of its half size right:
+            // past the dead zone, normalized to 0.5.
+            Host.Swipe(new Vector2(812f, 145f), new Vector2(1040f, 145f));
             Host.Step();
             Assert.True(stick.IsFingerDown);
             Assert.Equal(1, stick.TapCount);
             Assert.Equal(0.5f, stick.Position.x, 4);
-            Assert.Equal(-1f, stick.Position.y, 4);
+            Assert.Equal(0f, stick.Position.y);
             Host.Step(4);
             Assert.Equal(1f, stick.Position.x, 4);
             Host.Step();
             Assert.Equal(Vector2.zero, stick.Position);
-            Assert.Equal(new Rect(100f, 630f, 90f, 90f), stick.GetComponent<GUITexture>().pixelInset);
+            Assert.Equal(new Rect(740f, 100f, 90f, 90f), stick.GetComponent<GUITexture>().GetScreenRect());
         }
 
         [Fact]

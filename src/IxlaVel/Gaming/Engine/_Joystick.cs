@@ -127,13 +127,15 @@ namespace IxlaVel.Gaming.Engine {
 		*/
 		private void SetGUIImage(float x, float y) {
 
-            // When auto sizing is off this does nothing, so the x and y passed in are dropped.
+            // Places the inset at x and y; auto sizing also sets its size, else the size is kept.
             if (IsAutoScreenSize) {
                 if (Screen.width < Screen.height) {
                     gui.pixelInset = new Rect(x, y, Screen.width * (ScreenPerForAutoSize / 100), Screen.width * (ScreenPerForAutoSize / 100));
                 } else {
                     gui.pixelInset = new Rect(x, y, Screen.height * (ScreenPerForAutoSize / 100), Screen.height * (ScreenPerForAutoSize / 100));
                 }
+            } else {
+                gui.pixelInset = new Rect(x, y, gui.pixelInset.width, gui.pixelInset.height);
             }
         }
 	    /*
@@ -298,13 +300,12 @@ namespace IxlaVel.Gaming.Engine {
 			
 			if (IsScreenTouchZone) {
 			    if (BorderBase == TouchZoneBorderBase.RectSize) {
-			        // Right is taken from the width left after the Left border, and Bottom from
-			        // the height left after Top, so the same percent removes less on the second
-			        // side.
-			        touchZone.xMin += (touchZone.width * (TouchZoneBorder.Left / 100));
-    			    touchZone.xMax -= (touchZone.width * (TouchZoneBorder.Right / 100));
-    			    touchZone.yMin += (touchZone.height * (TouchZoneBorder.Top / 100));
-    			    touchZone.yMax -= (touchZone.height * (TouchZoneBorder.Bottom / 100));
+			        // Each side's percent is of the zone's size before any border is taken off.
+			        float zoneWidth = touchZone.width, zoneHeight = touchZone.height;
+			        touchZone.xMin += (zoneWidth * (TouchZoneBorder.Left / 100));
+    			    touchZone.xMax -= (zoneWidth * (TouchZoneBorder.Right / 100));
+    			    touchZone.yMin += (zoneHeight * (TouchZoneBorder.Top / 100));
+    			    touchZone.yMax -= (zoneHeight * (TouchZoneBorder.Bottom / 100));
 			    } 
 			    
 			    if (BorderBase == TouchZoneBorderBase.ScreenSize) {
@@ -363,8 +364,8 @@ namespace IxlaVel.Gaming.Engine {
 		{
 			lastFingerId = -1;
 			IsFingerDown = false;
-			// Restores the original inset position with the current auto size; the joystick branch
-			// then replaces the whole inset with defaultRect. Alpha drops to 0.05 on both paths,
+			// Restores the original inset position (with the current auto size); the joystick branch
+			// then sets that inset again with the default size. Alpha drops to 0.05 on both paths,
 			// and Update raises it to 0.75 on touch only for non-joystick controls.
 			SetGUIImage(guiX, guiY);
 			if(IsJoystick) {
@@ -372,7 +373,7 @@ namespace IxlaVel.Gaming.Engine {
 				gui.color = new Color(gui.color.r, gui.color.g, gui.color.b, 0.05f);
 	
 				//Reset the pixelrect back to the default position
-				gui.pixelInset = defaultRect;
+				gui.pixelInset = new Rect(guiX, guiY, defaultRect.width, defaultRect.height);
 				
 				//Reset finger down position
 				fingerDownPos = Vector2.zero;

@@ -87,16 +87,14 @@ namespace IxlaVel.Gaming.Engine {
 				//Check if the guiTexture is being touched
 				Vector2 guiTouchPos = touch.position - guiTouchOffset;
 				
-				//Storemtouch touch position
-				fingerDownPos = touch.position;
-				
-				//Invert touch Y
-				fingerDownPos.y = Screen.height - touch.position.y;
+				//Store the touch position where the finger went down; touches, TouchZone and HitTest
+				//all count y up from the bottom of the screen
+				if (touch.phase == TouchPhase.Began) fingerDownPos = touch.position;
 				
 				//Check touch touch zone
 				if (IsTouchPad) {
 					//If touch zone was touched
-					if (TouchZone.Contains(fingerDownPos)) { 
+					if (TouchZone.Contains(touch.position)) { 
 					    //Finger down is true
 						IsFingerDown = true;
 						TapCount = touch.tapCount;
@@ -106,7 +104,7 @@ namespace IxlaVel.Gaming.Engine {
 					}
 				} else {
 					//If the joystick GUITexture was touched
-					if (gui.HitTest(fingerDownPos)) {
+					if (gui.HitTest(touch.position)) {
 					    //Finger down is true
 						IsFingerDown = true;
 						TapCount = touch.tapCount;
@@ -116,13 +114,13 @@ namespace IxlaVel.Gaming.Engine {
 				}
 				
 				//Joystick to to other direction, check for touch
-				if (IsTouchPad) {
+				if (IsTouchPad && IsFingerDown) {
 					//Calculate the new position
 					Position.x = Mathf.Clamp((touch.position.x - fingerDownPos.x) / (TouchZone.width / 2), -1, 1);
 					// Dividing by half the zone size maps a drag of half the zone to 1 before
 					// clamping.
 					Position.y = Mathf.Clamp((touch.position.y - fingerDownPos.y) / (TouchZone.height / 2), -1, 1);
-				} else {
+				} else if (IsFingerDown) {
 					//touch to to other direction other wise
 					//Position the gui texture to joystick handle
 					gui.pixelInset = new Rect(Mathf.Clamp(guiTouchPos.x, guiBoundary.Min.x, guiBoundary.Max.x), Mathf.Clamp(guiTouchPos.y, guiBoundary.Min.y, guiBoundary.Max.y), gui.pixelInset.width, gui.pixelInset.height);
@@ -184,9 +182,11 @@ namespace IxlaVel.Gaming.Engine {
 			
 			//Make this pixelInset coordinate relative to the texture position
 			defaultRect.x += transform.position.x * Screen.width;
-			// Flips y to a top-left origin to match the inverted touch position tested against
-			// TouchZone.
-			defaultRect.y = Screen.height - (transform.position.y * Screen.height + defaultRect.height);
+			defaultRect.y += transform.position.y * Screen.height;
+			// defaultRect is now the texture's screen rect, so the transform goes to the origin and
+			// the inset alone places the texture, as ResetJoystick and the handle set it.
+			transform.position = new Vector3(0, 0, transform.position.z);
+			gui.pixelInset = defaultRect;
 			
 			if (IsScreenTouchZone) {
 			    TouchZone = defaultRect;
@@ -276,6 +276,9 @@ namespace IxlaVel.Gaming.Engine {
             if (IsTouchPad) {
 				//Change the opacity of gui
 				gui.color = new Color(gui.color.r, gui.color.g, gui.color.b, 0.1f);
+				
+				//Reset the position vector to (0,0)
+				Position = Vector2.zero;
 			} else {
 			    //Reset the pixelrect back to the default position
 			    gui.pixelInset = defaultRect;

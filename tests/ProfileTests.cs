@@ -83,7 +83,7 @@ namespace Game.Tests
             Host.Step(40);
             Assert.Equal("Ann", first.text);
             Type("BGLName", "Lee");
-            Type("BGEMail", "ann@example.com");
+            Type("BGEMail", "ann@example.info"); // a domain ending of four letters
             Tap("BGPassword");
             Host.TypeText("secret1");
             Host.Step();
@@ -94,7 +94,7 @@ namespace Game.Tests
 
             Tap("09_Submit");
             EntersTheGame();
-            GameService.Account account = Service.GetAccount("ann@example.com");
+            GameService.Account account = Service.GetAccount("ann@example.info");
             Assert.Equal(new[] { "Ann", "Lee", "EMail", GameService.GameServiceServer.MD5Hex("secret1") },
                 new[] { account.Firstname, account.Lastname, account.ProfileType, account.Passcode });
             Assert.Contains(EtceteraAndroid.Alerts, a => a.Message == Message("101"));

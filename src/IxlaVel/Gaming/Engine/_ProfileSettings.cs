@@ -66,7 +66,7 @@ namespace IxlaVel.Gaming.Engine
         #endregion
         #region Public Static Fields
         public static Regex RGXPassword = new Regex("^[^\\ ]{5,15}$");
-        public static Regex RGXEMail = new Regex("^([\\w\\.\\-]+)@([\\w\\-]+)((\\.(\\w){2,3})+)$");
+        public static Regex RGXEMail = new Regex("^([\\w\\.\\-]+)@([\\w\\-]+)((\\.(\\w){2,})+)$");
         #endregion
         #region Private Methods
         void Awake()
@@ -567,7 +567,7 @@ namespace IxlaVel.Gaming.Engine
                     PGS.CurrentProfile.FirstName = this.firstName;
                     PGS.CurrentProfile.LastName = this.lastName;
                     PGS.CurrentProfile.IsVerified = "Yes";
-                    PGS.CurrentProfile.OS = "iOS";
+                    PGS.CurrentProfile.OS = "Android";
                     PGS.CurrentProfile.RegType = "Facebook";
                     PGS.CurrentProfile.UniqueIDs = new List<string>();
                     PGS.CurrentProfile.Status = "LOGIN";
@@ -630,15 +630,15 @@ namespace IxlaVel.Gaming.Engine
                             PGS.CurrentProfile.LastName = data["Lastname"];
                             PGS.CurrentProfile.CreateTime = data["datetime"];
                             PGS.CurrentProfile.IsVerified = data["Verified"];
-                            PGS.CurrentProfile.OS = "iOS";
+                            PGS.CurrentProfile.OS = "Android";
                             PGS.CurrentProfile.RegType = "EMail";
                             PGS.CurrentProfile.Status = "LOGIN";
                             PGS.CurrentProfile.UniqueIDs = new List<string>();
                             this.regType = "EMail";
                             isFreshLogin = true;
                             PGS.SaveLoginInformation();
-                            isSignup = false;
                             EnterTheGame(data["Firstname"] + " " + data["Lastname"], data["EmailID"]);
+                            isSignup = false;
                         }
                         else if (loginStatus == 201)
                         {

@@ -149,11 +149,12 @@ namespace Game.Tests
             Service.AdSettings = null;
             string signature = LoadXML.ChartboostInfo.Android.AppSignature;
             LoadXML.ChartboostInfo.Android.AppSignature = "";
+            LoadXML.AdColonyInfo.Android.Placenments.PauseMenu = "ZONE_PAUSE";
             StartAds("<s>fullscreenad:yes,mainmenu:chartboost_admob,gameover:adcolony,pausemenu:fuseboxx</s>");
             EnterGame();
             Assert.Equal(new[] { "AdMob", "FuseBoxx", "AdColony" }, inits);
             Assert.Null(ChartboostAndroid.AppId);
-            Assert.Equal(new[] { "ADCOLONY_ZONE_GENERAL_PLACEHOLDER", "ADCOLONY_ZONE_GAMEOVER_PLACEHOLDER", V4VCZone, "YOUR_ADCOLONY_ZONE_ID" }, AdColony.Zones);
+            Assert.Equal(new[] { "ADCOLONY_ZONE_GENERAL_PLACEHOLDER", "ZONE_PAUSE", "ADCOLONY_ZONE_GAMEOVER_PLACEHOLDER", V4VCZone, "YOUR_ADCOLONY_ZONE_ID" }, AdColony.Zones);
             Assert.Equal("ADCOLONY_APP_ID_PLACEHOLDER", AdColony.AppId);
             Assert.Equal("FUSEBOXX_APP_ID_PLACEHOLDER", FuseAPI.SessionAppId);
 

@@ -71,7 +71,7 @@ namespace Game.Tests
             {
                 General = "z1", MainMenu = "z2", GameOver = "z1", HelpMenu = "", RecordsMenu = null, Missions = "z3", FreeCoins = "z2", PauseMenu = "z9"
             };
-            Assert.Equal(new[] { "z1", "z3", "z2" }, zones.ToUniqueStringArray());
+            Assert.Equal(new[] { "z9", "z1", "z3", "z2" }, zones.ToUniqueStringArray());
             Assert.Empty(new IxlaVel.Gaming.Engine.Config.Placenment().ToUniqueStringArray());
         }
 
@@ -85,7 +85,8 @@ namespace Game.Tests
             history.AddToUndo(3);
             Assert.Equal(new object[] { 3, 2 }, new[] { history.Undo(), history.Undo() });
             Assert.Equal(new object[] { 2, 3, null }, new[] { history.Redo(), history.Redo(), history.Redo() });
-            Assert.Equal(new object[] { 1, null }, new[] { history.Undo(), history.Undo() });
+            // What was redone can be undone again.
+            Assert.Equal(new object[] { 3, 2, 1, null }, new[] { history.Undo(), history.Undo(), history.Undo(), history.Undo() });
         }
 
         [Fact]

@@ -144,14 +144,25 @@ namespace Game.Tests
             {
                 new Config.Achievement { ID_iOS = "multi", Points = "5", IsAchieveMultiTime = true },
                 new Config.Achievement { ID_iOS = "next", RefName = "Next", IsLocked = true, MasterAchievement = "multi", MasterAchievementTime = 1 },
+                new Config.Achievement { ID_iOS = "third", IsLocked = true, MasterAchievement = "multi", MasterAchievementTime = 3 },
             });
             achievements.Report("multi", 100f);
             achievements.Report("multi", 50f);
             Achievement multi = achievements.Get("multi");
             Assert.Equal((50f, 1), (multi.Progress, multi.Time));
             Assert.False(achievements.Get("next").IsLocked);
+            Assert.True(achievements.Get("third").IsLocked);
             AchieveReturn done = multi.Achived(100f);
             Assert.Equal(("multi", 2, 0f), (done.ID, done.Time, multi.Progress));
+            achievements.Report("multi", 100f);
+            Assert.False(achievements.Get("third").IsLocked);
+
+            // Points are read with a dot decimal on a device whose culture writes a comma.
+            System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try { achievements.Add(new List<Config.Achievement> { new Config.Achievement { ID_iOS = "half", Points = "2.5" } }); }
+            finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+            Assert.Equal(2.5f, achievements.Get("half").Points);
             UnloackAchivements unlocked = Assert.Single(achievements.UnlockSubAchievements(new AchieveReturn("cmt2Run200Miles", 1)));
             Assert.Equal(("cmt2Run300Miles", "Run for 300 miles."), (unlocked.ID, unlocked.Name));
             Assert.Null(achievements.Get("unknown"));

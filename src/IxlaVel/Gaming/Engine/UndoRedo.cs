@@ -40,6 +40,7 @@ namespace	IxlaVel.Gaming.Engine
 			else
 			{
 				var item = redoList[0];
+				AddToUndo(item);
 				redoList.RemoveAt(0);
 				
                 return item;

@@ -331,6 +331,7 @@ namespace IxlaVel.Gaming.Engine.Config
             {
                 General,
                 MainMenu,
+                PauseMenu,
                 GameOver,
                 LevelSelection,
                 HelpMenu,

@@ -104,12 +104,12 @@ public class Achievements
     {
         foreach (IxlaVel.Gaming.Engine.Config.Achievement ach in configAchivement)
         {
-            // Entries are keyed by ID_iOS and repeats are skipped silently. float.Parse uses the
-            // current culture and throws on bad Points, leaving earlier entries added.
+            // Entries are keyed by ID_iOS and repeats are skipped silently. Points are read with a
+            // dot decimal whatever the device's culture; bad Points throw, leaving earlier entries added.
             if (!IsContains(ach.ID_iOS))
             {
                 MyAchivement.Add(new Achievement(ach.ID_iOS,ach.RefName, 
-                    float.Parse(ach.Points),ach.IsAchieveMultiTime,ach.IsLocked, 
+                    float.Parse(ach.Points, System.Globalization.CultureInfo.InvariantCulture),ach.IsAchieveMultiTime,ach.IsLocked, 
                     ach.MasterAchievement, ach.MasterAchievementTime));
             }
         }
@@ -173,9 +173,9 @@ public class Achievements
         List<UnloackAchivements> unlockedAchievements = new List<UnloackAchivements>();
         foreach (Achievement a in MyAchivement)
         {
-            // A follow-up unlocks when its master is the achievement just earned and its
-            // MasterAchievementTime is at least the returned Time, for example 3 against 2.
-            if (a.MasterAchievement == arData.ID && a.MasterAchievementTime >= arData.Time)
+            // A follow-up unlocks when its master is the achievement just earned and the returned
+            // Time has reached its MasterAchievementTime, for example 3 against 3.
+            if (a.MasterAchievement == arData.ID && arData.Time >= a.MasterAchievementTime)
             {
                 a.IsLocked = false;
                 unlockedAchievements.Add(new UnloackAchivements(a.ID,a.Name));

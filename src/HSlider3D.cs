@@ -55,17 +55,17 @@ public class HSlider3D
 			tThumb.position  =  new Vector3(vLimits.y, this.pos.y, this.pos.z);
 		}
 
-		// The result is counted from 0 at the left limit and ignores lBound, then rounded up to
-		// two decimals. Example: offset 0.505 with factor 1 gives 0.51.
-		fValue  =  Mathf.CeilToInt((tThumb.position.x - vLimits.x) / valueFactor * 100) / 100f;
+		// The result is counted from lBound at the left limit, the offset rounded up to two
+		// decimals. Example: lBound 0, offset 0.505 with factor 1 gives 0.51.
+		fValue  =  lBound + Mathf.CeilToInt((tThumb.position.x - vLimits.x) / valueFactor * 100) / 100f;
 		return fValue;
 	}
 
 	public void SetValue(float val)
 	{
 		fValue  =  val;
-		// Sets the thumb straight from the value with no clamping; it uses val * valueFactor +
-		// vLimits.x, the reverse of Slide.
-		tThumb.position  =  new Vector3(fValue * valueFactor + vLimits.x, pos.y, pos.z);
+		// Sets the thumb straight from the value with no clamping; it uses (val - lBound) *
+		// valueFactor + vLimits.x, the reverse of Slide.
+		tThumb.position  =  new Vector3((fValue - lBound) * valueFactor + vLimits.x, pos.y, pos.z);
 	}
 }

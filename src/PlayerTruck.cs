@@ -1275,7 +1275,7 @@ public class PlayerTruck : MonoBehaviour
                         transform.eulerAngles = new Vector3(0.0f, 0, 0.0f);
                     }
 
-                    if (Input.acceleration.normalized.x * 100 <= -60 || ((Input.acceleration.normalized.x * 100) < 0 && (Input.acceleration.normalized.y * 100) > -5))
+                    if (Input.acceleration.normalized.x * 100 <= -60 || ((Input.acceleration.normalized.x * 100) < 0 && (Input.acceleration.normalized.x * 100) > -5))
                     {
                         transform.eulerAngles = new Vector3(0.0f, 0, 0.0f);
                     }
@@ -1504,6 +1504,7 @@ public class PlayerTruck : MonoBehaviour
                     if (MagnetStatusInfo == MagnetStatus.Active)
                     {
                         magnetPowerStartTimer = 0.0f;
+                        magnetTime = 0f;
                         FXMagnetPower.GetComponent<FXAnimation>().Flag = false;
                         GameEngine._MagnetEffect.MagnetEffect("Off");
                         StartCoroutine(HidePowerButton(goMagnet.gameObject));
@@ -1521,6 +1522,7 @@ public class PlayerTruck : MonoBehaviour
                             break;
                         default:
                             coinXPowerStartTimer = 0.0f;
+                            coinTime = 0f;
                             StartCoroutine(HidePowerButton(go2X.gameObject));
                             CoinXStatusInfo = CoinMultiplierStatus.Deactive;
                             break;

@@ -19,7 +19,7 @@ public class PopUpEffect : MonoBehaviour {
     {
         if (IsZoomIn)
         {
-            if (transform.localScale.x > 1f)
+            if (transform.localScale == vScaleUp)
             {
                 IsZoomIn = false;
                 return;
@@ -29,7 +29,7 @@ public class PopUpEffect : MonoBehaviour {
         }
         else if (IsZoomOut)
         {
-            if (transform.localScale.x < 0.3f)
+            if (transform.localScale == vScaleDn)
             {
                 IsZoomOut = false;
                 return;

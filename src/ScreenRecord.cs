@@ -52,6 +52,9 @@ public class ScreenRecord : MonoBehaviour
 		// In Laptop => 15,20
 		// In Tablet => 25..30
 
+        // One pass is over (half a step allows for the float sum): stop capturing.
+        if (clipPos > 1f + nxtTime / 2) { enabled = false; return; }
+
         // Update Animation
 		gameObject.animation[AnimationName].normalizedTime = clipPos;			
 

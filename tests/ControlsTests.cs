@@ -171,6 +171,12 @@ namespace Game.Tests
             Assert.Equal(-2f, thumb.position.x);
             Assert.Equal(1f, slider.Slide(Screen.width));
             Assert.Equal(2f, thumb.position.x);
+
+            // Bounds 1 to 3: the same places stand for values counted from 1.
+            thumb.position = new Vector3(-2f, 0f, 0f);
+            slider = new HSlider3D(thumb, bar, 1f, 3f, cam, 2f);
+            Assert.Equal(0f, thumb.position.x, 4);
+            Assert.Equal(2.5f, slider.Slide(712f), 4);
         }
 
         static T Stick<T>(string name, Vector3 position, Rect inset) where T : Component

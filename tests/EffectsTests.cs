@@ -40,6 +40,10 @@ namespace Game.Tests
             popUp.IsZoomIn = true;
             Host.Run(1f);
             Assert.Equal(1f, popUp.transform.localScale.x, 3);
+            // The zoom-in ends at full size, so a zoom-out can follow.
+            popUp.IsZoomOut = true;
+            Host.Run(2f);
+            Assert.Equal(0.3f, popUp.transform.localScale.x, 3);
             Assert.Empty(Host.Errors);
         }
 
@@ -163,6 +167,9 @@ namespace Game.Tests
             Assert.Equal(3, Host.Screenshots.Count);
             Assert.Equal(Path.GetFullPath(Path.Combine(DataPath, "testscreen_0000000002.png")), Path.GetFullPath(Host.Screenshots[2]));
             Assert.True(File.Exists(Host.Screenshots[2]));
+            // One pass of the clip is 60 captures; then the capture stops.
+            Host.Step(70);
+            Assert.Equal(60, Host.Screenshots.Count);
         }
 
         [Fact]

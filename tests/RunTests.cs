@@ -244,6 +244,11 @@ namespace Game.Tests
             Host.SetAcceleration(new Vector3(-0.3f, -0.95f, 0f));
             Host.Step(3);
             Assert.InRange(GS.MainTruck.transform.eulerAngles.y, 347f, 349f);
+            // A small tilt to the left is in the dead zone, as one to the right is: no yaw.
+            Host.SetAcceleration(new Vector3(-0.03f, -0.95f, 0f));
+            Host.Step();
+            Assert.Equal(0f, GS.MainTruck.transform.eulerAngles.y, 1);
+            Host.SetAcceleration(new Vector3(-0.3f, -0.95f, 0f));
             Host.Run(8f);
             Assert.InRange(TruckAt.x, 7.4f, 8.3f);
         }
@@ -358,6 +363,19 @@ namespace Game.Tests
             Assert.Equal(CoinMultiplierStatus.X1, PlayerTruck.CoinXStatusInfo);
             Host.Run(1.2f);
             Assert.Equal(5.5f, GameObject.Find("GamePlay_UI/04_2x").transform.localPosition.y, 1);
+
+            // A hit ends both; the next pickups last ten seconds, not the time left over as well.
+            StartPower("ActiveCoinXPower", 2);
+            StartPower("ActiveMagnetPower");
+            Host.Run(2f);
+            Drop("tagSpikeStrip", 12f);
+            Host.Run(4f);
+            Assert.Equal(MagnetStatus.Deactive, PlayerTruck.MagnetStatusInfo);
+            StartPower("ActiveCoinXPower", 2);
+            StartPower("ActiveMagnetPower");
+            Host.Run(11.3f);
+            Assert.Equal(MagnetStatus.Deactive, PlayerTruck.MagnetStatusInfo);
+            Assert.Equal(CoinMultiplierStatus.X1, PlayerTruck.CoinXStatusInfo);
         }
 
         [Fact]

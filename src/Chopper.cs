@@ -29,7 +29,7 @@ public class Chopper : MonoBehaviour
 		gameObject.audio.volume  =  0;
 
 		if (Application.loadedLevelName  ==  "night") {
-			ChopperLight.active  =  false;
+			ChopperLight.active  =  true;
 		} else {
 			ChopperLight.active  =  false;
 		}

@@ -780,7 +780,7 @@ public class PlayerTruck : MonoBehaviour
         if (backLookTime >= 300f && Application.loadedLevelName == "night")
         {
             backLookTime = 0f;
-            if (!animation.IsPlaying("jump") || !animation.IsPlaying("mineblast") || !animation.IsPlaying("skid_1") || !animation.IsPlaying("skid_2") || !animation.IsPlaying("carCollision") || !animation.IsPlaying("fallDown") || !animation.IsPlaying("roadBlockCollide") || !animation.IsPlaying("LTurn") || !animation.IsPlaying("RTurn"))
+            if (!animation.IsPlaying("jump") && !animation.IsPlaying("mineblast") && !animation.IsPlaying("skid_1") && !animation.IsPlaying("skid_2") && !animation.IsPlaying("carCollision") && !animation.IsPlaying("fallDown") && !animation.IsPlaying("roadBlockCollide") && !animation.IsPlaying("LTurn") && !animation.IsPlaying("RTurn"))
             {
                 MyDebug.Log("Back Look Animation");
                 animation.Play("BackLook");
@@ -1145,7 +1145,7 @@ public class PlayerTruck : MonoBehaviour
                     if (PGS.PlayerProgress.A_RepairsUsed == 10)
                     {
                         GameObject MissionPop = (GameObject)Instantiate(Resources.Load("Prefabs/MissionPopUp"));
-                        MissionPop.GetComponent<MissionPopUp>().SetDetails(PGS.Mission2IconsStatic[3], "Use Health power 10 times.");
+                        MissionPop.GetComponent<MissionPopUp>().SetDetails(PGS.Mission3IconsStatic[3], "Use Health power 10 times.");
                     }
                 }
 

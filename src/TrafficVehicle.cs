@@ -60,9 +60,9 @@ public class TrafficVehicle : MonoBehaviour
 		}
 
 		if (((GameObject)gameObject).name.StartsWith("Vehicle_Car") && StartPosition < 0) {
-			// Compares the Seconds part of Elapsed, which resets to 0 every minute, against
-			// CAR_ROTATION_ANGLE used as a 15 second gap.
-			if (highspeedStopWatch.Elapsed.Seconds > CAR_ROTATION_ANGLE) {
+			// Compares the total time elapsed, in seconds, against CAR_ROTATION_ANGLE used as a
+			// 15 second gap.
+			if (highspeedStopWatch.Elapsed.TotalSeconds > CAR_ROTATION_ANGLE) {
 				isHighSpeedCar  =  true;
 				fSpeedVehicle  =  180.0f;
 				highspeedStopWatch.Reset();
@@ -73,9 +73,9 @@ public class TrafficVehicle : MonoBehaviour
 		// A car with zero yaw moves with ope -1, any other yaw with +1. Translate uses local axes,
 		// so this keeps the sideways drift in the same world direction.
 		ope  =  vehicleTrans.rotation.eulerAngles.y  ==  0 ? -1 : 1;
-		// Sampled once from the first frame's deltaTime; for example StartPosition -4, ope 1 and
-		// deltaTime 0.02 gives (10 + 4) * 0.02 = 0.28 per frame.
-		translationX  =  (10 * ope - StartPosition) * Time.deltaTime;
+		// Sideways speed in units a second, applied with each frame's deltaTime; for example
+		// StartPosition -4 and ope 1 gives 10 + 4 = 14, so 0.28 in a 0.02 s frame.
+		translationX  =  (10 * ope - StartPosition);
 		// Checks for police and trains ten times a second instead of every frame.
 		InvokeRepeating("BehaviourSettings", 0.0f, 0.1f);
 	}
@@ -129,7 +129,7 @@ public class TrafficVehicle : MonoBehaviour
 
 		// Within 50 units of a blocker the car drifts sideways at three quarters of its speed.
 		if (isRayFind50) {
-			vehicleTrans.Translate(translationX * ope, 0, -translation * 0.75f);
+			vehicleTrans.Translate(translationX * ope * Time.deltaTime, 0, -translation * 0.75f);
 		} else {
 			vehicleTrans.Translate(0, 0, -translation);
 		}

@@ -21,6 +21,7 @@ public class Zoom_Fade : MonoBehaviour
 	{
 		float a=transform.localScale.x;
 		float b=transform.localScale.y;
+		_localX = a; _localY = b;
 		transform.localScale = new Vector3 (a, b, 0.5f);
 				
 	}
@@ -32,8 +33,8 @@ public class Zoom_Fade : MonoBehaviour
 		localY = transform.localScale.y;
 
 		if (blnZoom) {
-			// Each coroutine applies one step, and Update starts one per frame while blnZoom
-			// holds.
+			// Update starts one per frame while blnZoom holds. Each applies one step, except
+			// those that waited while another ended the delay, so it is one step a frame.
 			StartCoroutine(waitTemp(0.5f));
 		}
 	}
@@ -46,6 +47,7 @@ public class Zoom_Fade : MonoBehaviour
 				transform.GetChild (i).renderer.material.SetColor("_Color",new Color(1f,1f,1f,alpha));
 			}	
 			yield return new WaitForSeconds(time);
+			if (IsCheckScaleTime) yield break;
 		}
 		IsCheckScaleTime=true;
 		localX += legValue * Time.deltaTime;

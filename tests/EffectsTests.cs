@@ -92,7 +92,7 @@ namespace Game.Tests
             Assert.True(message.transform.localScale.x > 2.2f && message.alpha < 0.8f);
             Assert.Equal(message.alpha, text.renderer.material.GetColor("_Color").a);
             Assert.True(RunUntil(() => !message.blnZoom, 10f));
-            Assert.Equal(new Vector3(0f, 0f, 0.5f), message.transform.localScale);
+            Assert.Equal(new Vector3(1f, 1f, 0.5f), message.transform.localScale); // back to the size it started at
             Assert.Empty(Host.Errors);
         }
 

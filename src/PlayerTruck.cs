@@ -780,7 +780,7 @@ public class PlayerTruck : MonoBehaviour
         if (backLookTime >= 300f && Application.loadedLevelName == "night")
         {
             backLookTime = 0f;
-            if (!animation.IsPlaying("jump") || !animation.IsPlaying("mineblast") || !animation.IsPlaying("skid_1") || !animation.IsPlaying("skid_2") || !animation.IsPlaying("carCollision") || !animation.IsPlaying("fallDown") || !animation.IsPlaying("roadBlockCollide") || !animation.IsPlaying("LTurn") || !animation.IsPlaying("RTurn"))
+            if (!animation.IsPlaying("jump") && !animation.IsPlaying("mineblast") && !animation.IsPlaying("skid_1") && !animation.IsPlaying("skid_2") && !animation.IsPlaying("carCollision") && !animation.IsPlaying("fallDown") && !animation.IsPlaying("roadBlockCollide") && !animation.IsPlaying("LTurn") && !animation.IsPlaying("RTurn"))
             {
                 MyDebug.Log("Back Look Animation");
                 animation.Play("BackLook");
@@ -1145,7 +1145,7 @@ public class PlayerTruck : MonoBehaviour
                     if (PGS.PlayerProgress.A_RepairsUsed == 10)
                     {
                         GameObject MissionPop = (GameObject)Instantiate(Resources.Load("Prefabs/MissionPopUp"));
-                        MissionPop.GetComponent<MissionPopUp>().SetDetails(PGS.Mission2IconsStatic[3], "Use Health power 10 times.");
+                        MissionPop.GetComponent<MissionPopUp>().SetDetails(PGS.Mission3IconsStatic[3], "Use Health power 10 times.");
                     }
                 }
 
@@ -1275,7 +1275,7 @@ public class PlayerTruck : MonoBehaviour
                         transform.eulerAngles = new Vector3(0.0f, 0, 0.0f);
                     }
 
-                    if (Input.acceleration.normalized.x * 100 <= -60 || ((Input.acceleration.normalized.x * 100) < 0 && (Input.acceleration.normalized.y * 100) > -5))
+                    if (Input.acceleration.normalized.x * 100 <= -60 || ((Input.acceleration.normalized.x * 100) < 0 && (Input.acceleration.normalized.x * 100) > -5))
                     {
                         transform.eulerAngles = new Vector3(0.0f, 0, 0.0f);
                     }
@@ -1504,6 +1504,7 @@ public class PlayerTruck : MonoBehaviour
                     if (MagnetStatusInfo == MagnetStatus.Active)
                     {
                         magnetPowerStartTimer = 0.0f;
+                        magnetTime = 0f;
                         FXMagnetPower.GetComponent<FXAnimation>().Flag = false;
                         GameEngine._MagnetEffect.MagnetEffect("Off");
                         StartCoroutine(HidePowerButton(goMagnet.gameObject));
@@ -1521,6 +1522,7 @@ public class PlayerTruck : MonoBehaviour
                             break;
                         default:
                             coinXPowerStartTimer = 0.0f;
+                            coinTime = 0f;
                             StartCoroutine(HidePowerButton(go2X.gameObject));
                             CoinXStatusInfo = CoinMultiplierStatus.Deactive;
                             break;

@@ -5,6 +5,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Net;
+using System.Threading.Tasks;
 using System.Xml;
 using System.Xml.Serialization;
 using UnityEngine;
@@ -195,7 +196,7 @@ public class PGS : MonoBehaviour
         TouchClipNo = TouchSoundClipNo;
         SharedGUISkin = GSkin;
 
-        switch (Math.Round(Cam.aspect, 3).ToString())
+        switch (Math.Round(Cam.aspect, 3).ToString(System.Globalization.CultureInfo.InvariantCulture))
         {
             case "0.562":
             case "0.563":
@@ -244,7 +245,9 @@ public class PGS : MonoBehaviour
     void OnApplicationPause(bool value)
     {
         FuseAPIData.Clear();
-        PlayerPrefs.SetFloat("Time", PlayerPrefs.GetFloat("Time", 0f) + Time.realtimeSinceStartup);
+        // Adds the time played since the last resume, when the game pauses.
+        PlayerPrefs.SetFloat("Time", PlayerPrefs.GetFloat("Time", 0f) + (value ? Time.realtimeSinceStartup - playStartTime : 0f));
+        playStartTime = Time.realtimeSinceStartup;
         FuseAPIData.Add(MACAddress.ToString(), (PlayerPrefs.GetFloat("Time") / 3600).ToString());
         FuseAPI.RegisterEvent("Average GamePlay Hours", FuseAPIData);
     }
@@ -358,6 +361,8 @@ public class PGS : MonoBehaviour
     int videoLoad = 0;
     int count;
     bool isGoToGameCalled;
+    float playStartTime;
+    Task ipAddressLookup;
 
     void GetDeviceDetails()
     {
@@ -370,8 +375,8 @@ public class PGS : MonoBehaviour
             Language = GetDataFromXML.GetLanguageInfo(Language, LanguageISO.ISO_639_1, LanguageISO.ISO_639_2).ToUpper();
         }
         MyDebug.Log("Lang: "+ Language);
-        IPAddress = GetIpAddress();
-        MyDebug.Log("IP: "+ IPAddress);
+        // On a thread of its own, so that a slow network does not hold the frames; GetCountry waits for it.
+        ipAddressLookup = Task.Factory.StartNew(() => IPAddress = GetIpAddress(), TaskCreationOptions.LongRunning);
         MyDebug.Log("Trying to get Country info");
         StartCoroutine(GetCountry());
     }
@@ -398,9 +403,12 @@ public class PGS : MonoBehaviour
             }
             if (string.IsNullOrEmpty(Country))
             {
+                Task<string> countryLookup = Task.Factory.StartNew(() => _WebServiceManagerBase.IPAddressFromURL("http://api.gameservice.example/api.php?Key=API_KEY_PLACEHOLDER&Action=ip2details", "country"), TaskCreationOptions.LongRunning);
+                while (!countryLookup.IsCompleted)
+                    yield return null;
                 try
                 {
-                    Country = _WebServiceManagerBase.IPAddressFromURL("http://api.gameservice.example/api.php?Key=API_KEY_PLACEHOLDER&Action=ip2details", "country").ToUpper();
+                    Country = countryLookup.GetAwaiter().GetResult().ToUpper();
                 }
                 catch (WebException ex)
                 {
@@ -410,6 +418,9 @@ public class PGS : MonoBehaviour
             }
         }
         MyDebug.Log("Country: " + Country);
+        while (!ipAddressLookup.IsCompleted)
+            yield return null;
+        MyDebug.Log("IP: "+ IPAddress);
         GotoGame();
     }
 
@@ -453,6 +464,7 @@ public class PGS : MonoBehaviour
                 }
             }
         }
+        client.Dispose();
         return ip;
     }
 

@@ -17,7 +17,7 @@ namespace Game.Tests
         static void StartLevel(string level = "mountain", bool login = false)
         {
             Application.LoadLevel(Example.Scenes.First);
-            Host.Step(3);
+            Assert.True(RunUntil(() => Application.loadedLevelName == PGS.SceneName)); // the start-up's look-ups done
             NotificationCentre.PostNotification(null, "ReadXMLFromWeb");
             // The profile and boards as entering the game leaves them.
             PGS.CurrentProfile = login ? new Profile { UserID = "1", FirstName = "Ann", LastName = "Lee", EMailID = "ann@example.com", RegType = "EMail", Status = "login" }

@@ -18,7 +18,7 @@ namespace Game.Tests
         static void StartLevel(string level = "mountain", bool newPlayer = false, ControlStyle controls = ControlStyle.Swipe)
         {
             Application.LoadLevel(Example.Scenes.First);
-            Host.Step(3);
+            Assert.True(RunUntil(() => Application.loadedLevelName == PGS.SceneName)); // the start-up's look-ups done
             NotificationCentre.PostNotification(null, "ReadXMLFromWeb");
             PGS.CurrentProfile.EMailID = "Guest";
             PlayerPreferance p = PGS.PlayerProgress;
@@ -91,7 +91,7 @@ namespace Game.Tests
         public void LevelStartPlacesTruckRunsCutSceneFadesInAsksBannerAndShowsFirstRunHelp()
         {
             Application.LoadLevel(Example.Scenes.First);
-            Host.Step(3);
+            Assert.True(RunUntil(() => Application.loadedLevelName == PGS.SceneName)); // the start-up's look-ups done
             NotificationCentre.PostNotification(null, "ReadXMLFromWeb");
             PGS.PlayerProgress.IsSFX = PGS.PlayerProgress.IsMusic = false;
             Application.LoadLevel("mountain");

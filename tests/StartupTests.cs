@@ -1,4 +1,8 @@
 using System.Collections.Generic;
+using System.Globalization;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -95,10 +99,55 @@ namespace Game.Tests
         {
             Host.ScreenWidth = 720;
             Host.ScreenHeight = 1280;
+            // A phone whose numbers take a decimal comma lifts the fields over the keyboard all the same.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                List<string> scenes = Start("ProfileUI");
 
-            List<string> scenes = Start("ProfileUI");
+                Assert.DoesNotContain("ProfileUILandscape", scenes);
+                Assert.Equal(-4.4f, PGS.CamYKeyboard);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+        }
 
-            Assert.DoesNotContain("ProfileUILandscape", scenes);
+        [Fact]
+        public void PlayTimeCountsOnlyThePlayedStretchesAtEachPause()
+        {
+            Start();
+            GameObject pgs = GameObject.Find("PGS");
+            pgs.SendMessage("OnApplicationPause", true);
+            float played = Time.realtimeSinceStartup;
+            Host.Step(30);
+            pgs.SendMessage("OnApplicationPause", false);
+            Host.Step(60);
+            pgs.SendMessage("OnApplicationPause", true);
+
+            Assert.InRange(PlayerPrefs.GetFloat("Time"), played + 1.99f, played + 2.01f);
+        }
+
+        [Fact]
+        public async Task LookUpsThatGetNoAnswerDoNotHoldTheFrames()
+        {
+            // A network that takes the requests and never answers them.
+            TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
+            silent.Start();
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port);
+            Application.LoadLevel(Example.Scenes.First);
+            Task frames = Task.Run(() => Host.Step(30));
+            bool stepped = await Task.WhenAny(frames, Task.Delay(5000)) == frames;
+            silent.Stop();
+            await frames;
+
+            Assert.True(stepped);
+            Assert.Equal(Example.Scenes.First, Application.loadedLevelName);
+            // The look-ups fail once the network drops them, and the game goes on.
+            Assert.True(RunUntil(() => Application.loadedLevelName == "ProfileUILandscape"));
+            Assert.Equal(string.Empty, PGS.IPAddress);
         }
 
         [Fact]

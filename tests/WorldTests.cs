@@ -26,7 +26,7 @@ namespace Game.Tests
         void StartLevel(string level = "mountain", bool trainChopper = false)
         {
             Application.LoadLevel(Example.Scenes.First);
-            Host.Step(3);
+            Assert.True(RunUntil(() => Application.loadedLevelName == PGS.SceneName)); // the start-up's look-ups done
             NotificationCentre.PostNotification(null, "ReadXMLFromWeb");
             PlayerPreferance p = PGS.PlayerProgress;
             p.IsObstacleHelp = p.IsShowHelp = p.IsJumpHelp = p.IsControlHelp = p.IsFinalHelpText = false;

@@ -42,11 +42,31 @@ public class WebData
 				// The enum name is upper-cased for the HTTP verb, e.g. WebMethod.GET becomes
 				// "GET".
 				request.Method = method.ToString().ToUpper();
-				HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-				Stream dataStream = response.GetResponseStream();
-				// The body is always read as UTF-8.
-				StreamReader reader = new StreamReader(dataStream, Encoding.UTF8);
-				result = reader.ReadToEnd();
+				// A POST sends the data as a form, e.g. Action=ip2details&Key=k.
+				if (method == WebMethod.POST)
+				{
+					string form = string.Empty;
+					foreach (KeyValuePair<string, string> pair in data)
+					{
+						form += (form.Length > 0 ? "&" : string.Empty) + Uri.EscapeDataString(pair.Key) + "=" + Uri.EscapeDataString(pair.Value);
+					}
+					byte[] body = Encoding.UTF8.GetBytes(form);
+					request.ContentType = "application/x-www-form-urlencoded";
+					request.ContentLength = body.Length;
+					using (Stream requestStream = request.GetRequestStream())
+					{
+						requestStream.Write(body, 0, body.Length);
+					}
+				}
+				using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+				{
+					Stream dataStream = response.GetResponseStream();
+					// The body is always read as UTF-8.
+					using (StreamReader reader = new StreamReader(dataStream, Encoding.UTF8))
+					{
+						result = reader.ReadToEnd();
+					}
+				}
 			}
 			catch (HttpListenerException ex)
 			{

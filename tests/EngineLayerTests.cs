@@ -20,6 +20,9 @@ namespace Game.Tests
             Assert.Equal("{\"Error\":{\"Type\":\"WebException\",\"Message\": \"The remote server returned an error: (404) Error.\"}}",
                 web.WebURLParse("http://content.example/missing.txt", 2000, WebMethod.GET));
             Assert.StartsWith("{\"Error\":{\"Type\":\"Exception\",\"Message\": \"", web.WebURLParse("no address"));
+            // A POST sends its data as the request's form.
+            Assert.Contains("\"query\":\"127.0.0.1\"", web.WebURLParse("http://api.gameservice.example/api.php", 2000, WebMethod.POST,
+                new Dictionary<string, string> { { "Key", "k" }, { "Action", "ip2details" } }));
             WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:1");
             string refused = web.WebURLParse("http://content.example/news.txt");
             Assert.StartsWith("{\"Error\":{\"Type\":\"WebException\",\"Message\": \"", refused);

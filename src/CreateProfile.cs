@@ -191,7 +191,7 @@ public class CreateProfile : MonoBehaviour
                         _SFXController.AudioPlaySFX(PGS.TouchClipNo);
                         cursorDateTime = DateTime.UtcNow;
                         isEMailIDSU = true;
-                        OSKeyboard = TouchScreenKeyboard.Open("", TouchScreenKeyboardType.EmailAddress, false, false, true, false);
+                        OSKeyboard = TouchScreenKeyboard.Open("", TouchScreenKeyboardType.EmailAddress, false, false, false, false);
                         if (EMailIDSU.text == "VALID EMAIL ID")
                             OSKeyboard.text = EMailID = string.Empty;
                         else
@@ -229,7 +229,7 @@ public class CreateProfile : MonoBehaviour
                         _SFXController.AudioPlaySFX(PGS.TouchClipNo);
                         cursorDateTime = DateTime.UtcNow;
                         isEMailIDLI = true;
-                        OSKeyboard = TouchScreenKeyboard.Open("", TouchScreenKeyboardType.EmailAddress, false, false, true, false);
+                        OSKeyboard = TouchScreenKeyboard.Open("", TouchScreenKeyboardType.EmailAddress, false, false, false, false);
                         if (EMailIDLI.text == "VALID EMAIL ID")
                             OSKeyboard.text = EMailID = string.Empty;
                         else
@@ -407,6 +407,7 @@ public class CreateProfile : MonoBehaviour
         if (isPasswordSU && OSKeyboard.done)
         {
             Password = OSKeyboard.text;
+            PasswordSU.text = PasswordSU.text.Trim(PGS.Cursor);
             isPasswordSU = false;
             IsMoveScreen = false;
             // An empty password shows eight asterisks in FontMat[0]. Only the material tells this
@@ -445,6 +446,7 @@ public class CreateProfile : MonoBehaviour
         if (isRetypePasswordSU && OSKeyboard.done)
         {
             RetypePassword = OSKeyboard.text;
+            RetypePasswordSU.text = RetypePasswordSU.text.Trim(PGS.Cursor);
             isRetypePasswordSU = false;
             IsMoveScreen = false;
             if (string.IsNullOrEmpty(OSKeyboard.text))
@@ -516,6 +518,7 @@ public class CreateProfile : MonoBehaviour
         if (isPasswordLI && OSKeyboard.done)
         {
             Password = OSKeyboard.text;
+            PasswordLI.text = PasswordLI.text.Trim(PGS.Cursor);
             isPasswordLI = false;
             IsMoveScreen = false;
             if (string.IsNullOrEmpty(OSKeyboard.text))

@@ -274,7 +274,7 @@ public class ProfileMainMenu : MonoBehaviour
                         keyboard = TouchScreenKeyboard.Open(string.Empty, TouchScreenKeyboardType.ASCIICapable, false, false, false, false);
                         if (!string.IsNullOrEmpty(TMLastName.text))
                         {
-                            keyboard.text = FirstName = TMLastName.text;
+                            keyboard.text = LastName = TMLastName.text;
                         }
                         isMoveScreen = true;
                         camYOffset = PGS.CamYKeyboard;
@@ -426,14 +426,14 @@ public class ProfileMainMenu : MonoBehaviour
                             {
                                 if (Convert.ToInt32(FirstName.ToCharArray()[i]) > 255)
                                 {
-                                    FirstName.Remove(i, 1);
+                                    FirstName = FirstName.Remove(i--, 1);
                                 }
                             }
                             for (int i = 0; i < LastName.Length; i++)
                             {
                                 if (Convert.ToInt32(LastName.ToCharArray()[i]) > 255)
                                 {
-                                    LastName.Remove(i, 1);
+                                    LastName = LastName.Remove(i--, 1);
                                 }
                             }
                             #endregion
@@ -476,14 +476,14 @@ public class ProfileMainMenu : MonoBehaviour
                             {
                                 if (Convert.ToInt32(FirstName.ToCharArray()[i]) > 255)
                                 {
-                                    FirstName.Remove(i, 1);
+                                    FirstName = FirstName.Remove(i--, 1);
                                 }
                             }
                             for (int i = 0; i < LastName.Length; i++)
                             {
                                 if (Convert.ToInt32(LastName.ToCharArray()[i]) > 255)
                                 {
-                                    LastName.Remove(i, 1);
+                                    LastName = LastName.Remove(i--, 1);
                                 }
                             }
                             #endregion
@@ -509,21 +509,21 @@ public class ProfileMainMenu : MonoBehaviour
                             {
                                 if (Convert.ToInt32(OldPassword.ToCharArray()[i]) > 255)
                                 {
-                                    OldPassword.Remove(i, 1);
+                                    OldPassword = OldPassword.Remove(i--, 1);
                                 }
                             }
                             for (int i = 0; i < NewPassword.Length; i++)
                             {
                                 if (Convert.ToInt32(NewPassword.ToCharArray()[i]) > 255)
                                 {
-                                    NewPassword.Remove(i, 1);
+                                    NewPassword = NewPassword.Remove(i--, 1);
                                 }
                             }
                             for (int i = 0; i < RetypePassword.Length; i++)
                             {
                                 if (Convert.ToInt32(RetypePassword.ToCharArray()[i]) > 255)
                                 {
-                                    RetypePassword.Remove(i, 1);
+                                    RetypePassword = RetypePassword.Remove(i--, 1);
                                 }
                             }
                             #endregion
@@ -555,7 +555,7 @@ public class ProfileMainMenu : MonoBehaviour
                                 }
                                 else
                                 {
-                                    EtceteraAndroid.showAlert(PGS.MLProfileMessageBoxTitle, "Internet Connection Not Available", "OK!");
+                                    message = "Internet Connection Not Available";
                                     isChangeProfile = false;
                                 }
                             }
@@ -565,9 +565,8 @@ public class ProfileMainMenu : MonoBehaviour
                                 message = MultilingualManager.GetRegionalText("217", PGS.Language).Message;
                             }
 
-                            // A single alert reports the mismatch, pattern or server result. The
-                            // offline branch has already shown its own alert, so this line shows a
-                            // second one.
+                            // A single alert reports the mismatch, pattern, offline or server
+                            // result.
                             EtceteraAndroid.showAlert(PGS.MLProfileMessageBoxTitle, message, "OK!");
                         }
 
@@ -711,7 +710,7 @@ public class ProfileMainMenu : MonoBehaviour
         {
             string text = keyboard.text;
             TMLastName.text = text;
-            FirstName = text;
+            LastName = text;
             isLastName = false; isMoveScreen = false;
         }
 
@@ -734,6 +733,7 @@ public class ProfileMainMenu : MonoBehaviour
         if (isOldPassword && keyboard.done)
         {
             OldPassword = keyboard.text;
+            TMOldPassword.text = TMOldPassword.text.Trim(PGS.Cursor);
             isOldPassword = false; isMoveScreen = false;
             // Finishing with nothing typed puts back the "********" placeholder in its own
             // material.
@@ -762,6 +762,7 @@ public class ProfileMainMenu : MonoBehaviour
         if (isNewPassword && keyboard.done)
         {
             NewPassword = keyboard.text;
+            TMNewPassword.text = TMNewPassword.text.Trim(PGS.Cursor);
             isNewPassword = false; isMoveScreen = false;
             if (string.IsNullOrEmpty(keyboard.text))
             {
@@ -788,6 +789,7 @@ public class ProfileMainMenu : MonoBehaviour
         if (isRetypeNewPassword && keyboard.done)
         {
             RetypePassword = keyboard.text;
+            TMRetypePassword.text = TMRetypePassword.text.Trim(PGS.Cursor);
             isRetypeNewPassword = false; isMoveScreen = false;
             if (string.IsNullOrEmpty(keyboard.text))
             {
@@ -895,6 +897,7 @@ public class ProfileMainMenu : MonoBehaviour
             {
                 MyDebug.Log("ProfileMainMenu::GetPhoto => Error: " + www.error);
             }
+            www.Dispose();
         }
         else
         {

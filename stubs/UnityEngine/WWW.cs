@@ -62,6 +62,11 @@ namespace UnityEngine
             done = true;
         }
 
+        // The engine frees the request's native resources; the stand-in holds none.
+        public void Dispose()
+        {
+        }
+
         public static string EscapeURL(string s)
         {
             return WebUtility.UrlEncode(s);

@@ -459,7 +459,7 @@ namespace IxlaVel.Gaming.Engine
 		{
 			string returnValue = string.Empty;
 		
-			WebClient webClient = new WebClient ();
+			using WebClient webClient = new WebClient ();
 
 			MyDebug.Log("WebServiceManager::IPAddressFromURL => URL: " + url);
 
@@ -487,7 +487,7 @@ namespace IxlaVel.Gaming.Engine
 		
 		public static IDictionary GetCountryAndIPDetail ()
 		{
-			WebClient webClient = new WebClient ();
+			using WebClient webClient = new WebClient ();
 
 			getURL = string.Format (countryAndIpDetail, "ip2details" );
 

@@ -543,7 +543,7 @@ public class AdsManager : MonoBehaviour
         MyDebug.Log("AdsManager::GetServices ==> Banner Ads: " + bannerAds + ", tempAdstring: " + tempAdString);
 
         // Banner Ads provides which Ad Services?
-        if (bannerAds.ToString().ToLower().Contains("chartboost") || tempAdString.ToLower().Contains("chartboost"))
+        if (bannerAds.ToLower().Contains("chartboost") || tempAdString.ToLower().Contains("chartboost"))
         {
 
             MyDebug.Log("AdsManager::GetServices ==> Chartboost used");
@@ -561,7 +561,7 @@ public class AdsManager : MonoBehaviour
         }
 
         // GetServices Ads provides which Ad Services?
-        if (bannerAds.ToString().ToLower().Contains("admob") || tempAdString.ToLower().Contains("admob"))
+        if (bannerAds.ToLower().Contains("admob") || tempAdString.ToLower().Contains("admob"))
         {
 
             MyDebug.Log("AdsManager::GetServices ==> AdMob used");
@@ -579,7 +579,7 @@ public class AdsManager : MonoBehaviour
         }
 
         // GetServices Ads provides which Ad Services?
-        if (bannerAds.ToString().ToLower().Contains("fuseboxx") || tempAdString.ToLower().Contains("fuseboxx"))
+        if (bannerAds.ToLower().Contains("fuseboxx") || tempAdString.ToLower().Contains("fuseboxx"))
         {
 
             adsUsing.IsFuseBoxx = true;
@@ -597,7 +597,7 @@ public class AdsManager : MonoBehaviour
         }
 
         // GetServices Ads provides which Ad Services?
-        if (bannerAds.ToString().ToLower().Contains("adcolony") || tempAdString.ToLower().Contains("adcolony"))
+        if (bannerAds.ToLower().Contains("adcolony") || tempAdString.ToLower().Contains("adcolony"))
         {
 
             adsUsing.IsAdColony = true;

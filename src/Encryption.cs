@@ -24,7 +24,7 @@ public static class Encryption
       		ICryptoTransform encryptor = rijndaelManaged.CreateEncryptor(key, Encoding.ASCII.GetBytes(Encryption.viKey));
       		using (MemoryStream memoryStream = new MemoryStream())
       		{
-        		using (CryptoStream cryptoStream = new CryptoStream((Stream) memoryStream, encryptor, CryptoStreamMode.Write))
+        		using (CryptoStream cryptoStream = new CryptoStream(memoryStream, encryptor, CryptoStreamMode.Write))
         		{
           			cryptoStream.Write(plainBytes, 0, plainBytes.Length);
           			cryptoStream.FlushFinalBlock();

@@ -109,10 +109,10 @@ public class AdsManager : MonoBehaviour
 
     // Placenment class for admob
     // Handles each placenment ad ID
-    Placenment plat;
+    Placenment placements;
 
     // Ad screens
-    AdsPlaceArea place;
+    AdsPlaceArea placeArea;
 
     /// <summary>
     /// Used to hide admob and cartboost ads automatically if it's not invoked, Example Interstitial has show and you want to hide it
@@ -132,13 +132,13 @@ public class AdsManager : MonoBehaviour
     AdServiceUsed adsUsing;
 
     // Web data to call Sync.asmx for downloading the ads setting
-    WebData wd = new WebData();
+    WebData webData = new WebData();
 
     // For Xml parsing
     XmlDocument xmlDoc;
 
     // For Ad Split , mutilple Ads Identifier
-    static string tempAdString;
+    static string adsSettingsText;
 
     // For testing purpose specify the placement
     string adPlacement = string.Empty;
@@ -157,10 +157,10 @@ public class AdsManager : MonoBehaviour
     string tweekFailAds;
 
     // Boolean flag to know which ads was invoked already, in future any new ad system is added here also
-    static Dictionary<string, int> bk;
+    static Dictionary<string, int> invokedAds;
 
     // Boolean flag to know which ads was shown already, in future any new ad system is added here also
-    static Dictionary<string, int> bl;
+    static Dictionary<string, int> shownAds;
 
     #endregion
 
@@ -426,7 +426,7 @@ public class AdsManager : MonoBehaviour
 
             // Waiting for the result from web server, if none received with the time specified to timeout then the active task properly
             // WWW will be canceled with a time specified, it's default to 2 seconds
-            string serverData = wd.WebURLParse(url, WebTimeOutInMilisecond, WebMethod.GET);
+            string serverData = webData.WebURLParse(url, WebTimeOutInMilisecond, WebMethod.GET);
 
             // Only a response starting with {"Error counts as a failure. Any other text overwrites
             // the saved settings.
@@ -473,7 +473,7 @@ public class AdsManager : MonoBehaviour
         tempData = tempData.Replace("\n", string.Empty);
 
         // Used for Ad Spliting for multiple ad setting
-        tempAdString = tempData;
+        adsSettingsText = tempData;
 
         MyDebug.Log("AdsManager::ReadLocalAdsSetting => Local Ads Setting: " + tempData);
 
@@ -497,16 +497,16 @@ public class AdsManager : MonoBehaviour
             foreach (string keyPair in xmlDoc.InnerText.Split(new char[] { ',' }))
             {
 
-                string[] key = keyPair.Split(new char[] { ':' });
+                string[] keyValue = keyPair.Split(new char[] { ':' });
 
-                if (key.Length >= 2)
+                if (keyValue.Length >= 2)
                 {
 
                     // Dictionary.Add throws on a key that is already present, so each key may
                     // appear only once in the settings.
-                    jSonData.Add(key[0], key[1]);
+                    jSonData.Add(keyValue[0], keyValue[1]);
 
-                    MyDebug.Log("Key: " + key[0] + "=" + key[1]);
+                    MyDebug.Log("Key: " + keyValue[0] + "=" + keyValue[1]);
 
                 }
 
@@ -540,10 +540,10 @@ public class AdsManager : MonoBehaviour
         // Provider matching is case-insensitive and substring-based. Either the banner provider or
         // any mention in the raw settings text turns a flag on. Only the spelling "fuseboxx"
         // counts for FuseBoxx here, although FullScreenAd also accepts "fusebox".
-        MyDebug.Log("AdsManager::GetServices ==> Banner Ads: " + bannerAds + ", tempAdstring: " + tempAdString);
+        MyDebug.Log("AdsManager::GetServices ==> Banner Ads: " + bannerAds + ", tempAdstring: " + adsSettingsText);
 
         // Banner Ads provides which Ad Services?
-        if (bannerAds.ToLower().Contains("chartboost") || tempAdString.ToLower().Contains("chartboost"))
+        if (bannerAds.ToLower().Contains("chartboost") || adsSettingsText.ToLower().Contains("chartboost"))
         {
 
             MyDebug.Log("AdsManager::GetServices ==> Chartboost used");
@@ -561,7 +561,7 @@ public class AdsManager : MonoBehaviour
         }
 
         // GetServices Ads provides which Ad Services?
-        if (bannerAds.ToLower().Contains("admob") || tempAdString.ToLower().Contains("admob"))
+        if (bannerAds.ToLower().Contains("admob") || adsSettingsText.ToLower().Contains("admob"))
         {
 
             MyDebug.Log("AdsManager::GetServices ==> AdMob used");
@@ -579,7 +579,7 @@ public class AdsManager : MonoBehaviour
         }
 
         // GetServices Ads provides which Ad Services?
-        if (bannerAds.ToLower().Contains("fuseboxx") || tempAdString.ToLower().Contains("fuseboxx"))
+        if (bannerAds.ToLower().Contains("fuseboxx") || adsSettingsText.ToLower().Contains("fuseboxx"))
         {
 
             adsUsing.IsFuseBoxx = true;
@@ -597,7 +597,7 @@ public class AdsManager : MonoBehaviour
         }
 
         // GetServices Ads provides which Ad Services?
-        if (bannerAds.ToLower().Contains("adcolony") || tempAdString.ToLower().Contains("adcolony"))
+        if (bannerAds.ToLower().Contains("adcolony") || adsSettingsText.ToLower().Contains("adcolony"))
         {
 
             adsUsing.IsAdColony = true;
@@ -1958,10 +1958,10 @@ public class AdsManager : MonoBehaviour
         // Chartboost and then AdMob right away, one after the other; both are asked to show, and
         // neither is a fallback for the other. "none" or an empty string yields a single token,
         // which FullScreenAd's default branch treats as a failure.
-        string[] lines = joinedString.Split(new char[] { '_' });
+        string[] providers = joinedString.Split(new char[] { '_' });
 
-        foreach (string line in lines)
-            FullScreenAd(line);
+        foreach (string provider in providers)
+            FullScreenAd(provider);
 
     }
 
@@ -2128,7 +2128,7 @@ public class AdsManager : MonoBehaviour
     void ShowAdMobAd(string unitID)
     {
 
-        plat = LoadXML.AdMobInfo.Android.Placenments;
+        placements = LoadXML.AdMobInfo.Android.Placenments;
 
         // An empty placement falls back to "mainmenu". Enum.Parse ignores case here, so "mainmenu"
         // matches MainMenu. A name that is not in AdsPlaceArea throws; adPlacement is set from an
@@ -2136,74 +2136,74 @@ public class AdsManager : MonoBehaviour
         if (string.IsNullOrEmpty(unitID))
             unitID = "mainmenu";
 
-        place = (AdsPlaceArea)Enum.Parse(typeof(AdsPlaceArea), unitID, true);
+        placeArea = (AdsPlaceArea)Enum.Parse(typeof(AdsPlaceArea), unitID, true);
 
-        switch (place)
+        switch (placeArea)
         {
 
             case AdsPlaceArea.MainMenu:
 
-                unitID = plat.MainMenu;
+                unitID = placements.MainMenu;
 
                 break;
 
             case AdsPlaceArea.PauseMenu:
 
-                unitID = plat.PauseMenu;
+                unitID = placements.PauseMenu;
 
                 break;
 
             case AdsPlaceArea.GameOver:
 
-                unitID = plat.GameOver;
+                unitID = placements.GameOver;
 
                 break;
 
             case AdsPlaceArea.LevelSelection:
 
-                unitID = plat.LevelSelection;
+                unitID = placements.LevelSelection;
 
                 break;
 
             case AdsPlaceArea.HelpMenu:
 
-                unitID = plat.HelpMenu;
+                unitID = placements.HelpMenu;
 
                 break;
 
             case AdsPlaceArea.RecordsMenu:
 
-                unitID = plat.RecordsMenu;
+                unitID = placements.RecordsMenu;
 
                 break;
 
             case AdsPlaceArea.SettingMenu:
 
-                unitID = plat.SettingMenu;
+                unitID = placements.SettingMenu;
 
                 break;
 
             case AdsPlaceArea.StoreMenu:
 
-                unitID = plat.StoreMenu;
+                unitID = placements.StoreMenu;
 
                 break;
 
             case AdsPlaceArea.Profile:
 
-                unitID = plat.Profile;
+                unitID = placements.Profile;
 
                 break;
 
             case AdsPlaceArea.DailyBonus:
 
-                unitID = plat.DailyBonus;
+                unitID = placements.DailyBonus;
 
                 break;
 
             case AdsPlaceArea.FreeCoins:
 
-                unitID = plat.FreeCoins;
+                unitID = placements.FreeCoins;
 
                 break;
 
@@ -2211,7 +2211,7 @@ public class AdsManager : MonoBehaviour
 
         // A placement whose configured ID is empty uses the General unit.
         if (string.IsNullOrEmpty(unitID))
-            unitID = plat.General;
+            unitID = placements.General;
 
         MyDebug.Log("Admob Unit ID: " + unitID);
 
@@ -2234,79 +2234,79 @@ public class AdsManager : MonoBehaviour
     void ShowAdColonyAd(bool isMoreGames, string zone)
     {
 
-        plat = LoadXML.AdColonyInfo.Android.Placenments;
+        placements = LoadXML.AdColonyInfo.Android.Placenments;
 
         if (string.IsNullOrEmpty(zone))
             zone = "mainmenu";
 
-        place = (AdsPlaceArea)Enum.Parse(typeof(AdsPlaceArea), zone, true);
+        placeArea = (AdsPlaceArea)Enum.Parse(typeof(AdsPlaceArea), zone, true);
 
-        switch (place)
+        switch (placeArea)
         {
 
             case AdsPlaceArea.MainMenu:
 
-                zone = plat.MainMenu;
+                zone = placements.MainMenu;
 
                 break;
 
             case AdsPlaceArea.PauseMenu:
 
-                zone = plat.PauseMenu;
+                zone = placements.PauseMenu;
 
                 break;
 
             case AdsPlaceArea.GameOver:
 
-                zone = plat.GameOver;
+                zone = placements.GameOver;
 
                 break;
 
             case AdsPlaceArea.LevelSelection:
 
-                zone = plat.LevelSelection;
+                zone = placements.LevelSelection;
 
                 break;
 
             case AdsPlaceArea.HelpMenu:
 
-                zone = plat.HelpMenu;
+                zone = placements.HelpMenu;
 
                 break;
 
             case AdsPlaceArea.RecordsMenu:
 
-                zone = plat.RecordsMenu;
+                zone = placements.RecordsMenu;
 
                 break;
 
             case AdsPlaceArea.SettingMenu:
 
-                zone = plat.SettingMenu;
+                zone = placements.SettingMenu;
 
                 break;
 
             case AdsPlaceArea.StoreMenu:
 
-                zone = plat.StoreMenu;
+                zone = placements.StoreMenu;
 
                 break;
 
             case AdsPlaceArea.Profile:
 
-                zone = plat.Profile;
+                zone = placements.Profile;
 
                 break;
 
             case AdsPlaceArea.DailyBonus:
 
-                zone = plat.DailyBonus;
+                zone = placements.DailyBonus;
 
                 break;
 
             case AdsPlaceArea.FreeCoins:
 
-                zone = plat.FreeCoins;
+                zone = placements.FreeCoins;
 
                 break;
 
@@ -2314,7 +2314,7 @@ public class AdsManager : MonoBehaviour
 
         // A placement whose configured zone is empty uses the General zone.
         if (string.IsNullOrEmpty(zone))
-            zone = plat.General;
+            zone = placements.General;
 
         MyDebug.Log("AdColony Zone ID: " + zone);
 

@@ -74,7 +74,7 @@ public class ProfileMainMenu : MonoBehaviour
     private Ray ray;
     private RaycastHit hit;
     private TouchScreenKeyboard keyboard;
-    private DateTime dt;
+    private DateTime cursorDateTime;
     private bool isCursor;
     /// <summary>
     /// Holds the asterisk mask for the focused password field, so the next tap can leave it on
@@ -255,7 +255,7 @@ public class ProfileMainMenu : MonoBehaviour
                         _SFXController.AudioPlaySFX(PGS.TouchClipNo);
                         // Resetting the blink timer makes the cursor phase start from the moment
                         // of the tap.
-                        dt = DateTime.UtcNow;
+                        cursorDateTime = DateTime.UtcNow;
                         isFirstName = true;
                         // ASCII keyboard with autocorrection, multiline, secure and alert all off.
                         // Input is read back each frame in Update, not from the initial text.
@@ -269,7 +269,7 @@ public class ProfileMainMenu : MonoBehaviour
                         break;
                     case "BGLName":
                         _SFXController.AudioPlaySFX(PGS.TouchClipNo);
-                        dt = DateTime.UtcNow;
+                        cursorDateTime = DateTime.UtcNow;
                         isLastName = true;
                         keyboard = TouchScreenKeyboard.Open(string.Empty, TouchScreenKeyboardType.ASCIICapable, false, false, false, false);
                         if (!string.IsNullOrEmpty(TMLastName.text))
@@ -281,7 +281,7 @@ public class ProfileMainMenu : MonoBehaviour
                         break;
                     case "BGOPassword":
                         _SFXController.AudioPlaySFX(PGS.TouchClipNo);
-                        dt = DateTime.UtcNow;
+                        cursorDateTime = DateTime.UtcNow;
                         isOldPassword = true;
                         // The fifth argument turns on secure input for password fields. The field
                         // starts empty, so each focus means retyping the whole password.
@@ -296,7 +296,7 @@ public class ProfileMainMenu : MonoBehaviour
                         break;
                     case "BGNPassword":
                         _SFXController.AudioPlaySFX(PGS.TouchClipNo);
-                        dt = DateTime.UtcNow;
+                        cursorDateTime = DateTime.UtcNow;
                         isNewPassword = true;
                         keyboard = TouchScreenKeyboard.Open(string.Empty, TouchScreenKeyboardType.ASCIICapable, false, false, true, false);
                         TMNewPassword.text = string.Empty;
@@ -306,7 +306,7 @@ public class ProfileMainMenu : MonoBehaviour
                         break;
                     case "BGRTNPassword":
                         _SFXController.AudioPlaySFX(PGS.TouchClipNo);
-                        dt = DateTime.UtcNow;
+                        cursorDateTime = DateTime.UtcNow;
                         isRetypeNewPassword = true;
                         keyboard = TouchScreenKeyboard.Open(string.Empty, TouchScreenKeyboardType.ASCIICapable, false, false, true, false);
                         TMRetypePassword.text = string.Empty;
@@ -670,10 +670,10 @@ public class ProfileMainMenu : MonoBehaviour
 
         #region Cursor
         // The cursor toggles every 0.8 s, so it is visible for 0.8 s and hidden for 0.8 s.
-        if (dt.AddSeconds(0.8f) < DateTime.UtcNow)
+        if (cursorDateTime.AddSeconds(0.8f) < DateTime.UtcNow)
         {
             isCursor = !isCursor;
-            dt = DateTime.UtcNow;
+            cursorDateTime = DateTime.UtcNow;
         }
         #endregion
 

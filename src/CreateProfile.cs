@@ -271,7 +271,7 @@ public class CreateProfile : MonoBehaviour
 
         // The cursor toggles every 0.8 s. A tap resets the timer, so the blink phase restarts
         // there.
-        if (cursorDateTime.AddSeconds(0.8) < DateTime.UtcNow)
+        if (cursorDateTime.AddSeconds(PGS.CURSOR_SPEED) < DateTime.UtcNow)
         {
             isCursor = !isCursor;
             cursorDateTime = DateTime.UtcNow;

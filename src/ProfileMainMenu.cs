@@ -670,7 +670,7 @@ public class ProfileMainMenu : MonoBehaviour
 
         #region Cursor
         // The cursor toggles every 0.8 s, so it is visible for 0.8 s and hidden for 0.8 s.
-        if (cursorDateTime.AddSeconds(0.8f) < DateTime.UtcNow)
+        if (cursorDateTime.AddSeconds(PGS.CURSOR_SPEED) < DateTime.UtcNow)
         {
             isCursor = !isCursor;
             cursorDateTime = DateTime.UtcNow;

@@ -13,6 +13,6 @@ namespace UnityEngine
             get { return Host.ScreenHeight; }
         }
 
-        public static int sleepTimeout = -2; // SleepTimeout.SystemSetting
+        public static int sleepTimeout = SleepTimeout.SystemSetting;
     }
 }

@@ -56,7 +56,7 @@ namespace UnityEngine
             }
             // Art the project does not hold: an untyped load takes its kind from the folder.
             if (type == null || type == typeof(Object))
-                type = path.StartsWith("Prefabs/") ? typeof(GameObject) : path.Contains("/Materials/") ? Type.GetType("UnityEngine.Material") : Type.GetType("UnityEngine.Texture2D");
+                type = path.StartsWith("Prefabs/") ? typeof(GameObject) : path.Contains("/Materials/") ? typeof(Material) : typeof(Texture2D);
             if (type == typeof(GameObject))
             {
                 bool building = World.BuildingAsset;

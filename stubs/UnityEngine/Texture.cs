@@ -41,7 +41,7 @@ namespace UnityEngine
                     {
                         height = BigEndian(data, i + 5, 2);
                         width = BigEndian(data, i + 7, 2);
-                                return true;
+                        return true;
                     }
                     i += 2 + BigEndian(data, i + 2, 2);
                 }

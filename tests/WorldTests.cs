@@ -21,7 +21,7 @@ namespace Game.Tests
 
         float start;
 
-        // A player who has seen every help, in the level after the cut-scene; the truck touches nothing (crashes are issue 9's),
+        // A player who has seen every help, in the level after the cut-scene; the truck touches nothing (crashes are CrashTests'),
         // trains and chopper switched on as the medium-difficulty trigger does.
         void StartLevel(string level = "mountain", bool trainChopper = false)
         {

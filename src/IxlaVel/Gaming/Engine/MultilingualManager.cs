@@ -60,7 +60,7 @@ namespace IxlaVel.Gaming.Engine
             // Always true here, because the null case threw above.
             if (lXmlTextAsset != null)
             {
-                xmlDoc.LoadXml(lXmlTextAsset.text.ToString());
+                xmlDoc.LoadXml(lXmlTextAsset.text);
                 // Selects the first Data element whose Code child equals xmlTag exactly.
                 string xpath = "Language/Data[Code='" + xmlTag + "']";
                 XmlNode node = xmlDoc.SelectSingleNode(xpath);

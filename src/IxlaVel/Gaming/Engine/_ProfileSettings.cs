@@ -496,7 +496,7 @@ namespace IxlaVel.Gaming.Engine
 
                                 if (statusCode == 207)
                                 {
-                                    statusCode = _WebServiceManagerBase.ForgetPassword((string)CreateProfile.EMailID.Trim());
+                                    statusCode = _WebServiceManagerBase.ForgetPassword(CreateProfile.EMailID.Trim());
                                     message = MultilingualManager.GetRegionalText(statusCode.ToString(), PGS.Language).Message;
                                     EtceteraAndroid.showAlert(PGS.MLProfileMessageBoxTitle, message, "OK!");
                                 }
@@ -558,10 +558,10 @@ namespace IxlaVel.Gaming.Engine
                     IDictionary msgData = IxlaVelMiniJSON.Json.Deserialize(resultStr) as IDictionary;
                     GameEngine.ReGenHashJsonTable(msgData, ref HasData, string.Empty);
                     Prime31.Utils.logObject(HasData);
-                    this.firstName = HasData["first_name"].ToString();
-                    this.lastName = HasData["last_name"].ToString();
-                    this.email = HasData["email"].ToString();
-                    this.photoURL = HasData["picture:data:url"].ToString();
+                    this.firstName = HasData["first_name"];
+                    this.lastName = HasData["last_name"];
+                    this.email = HasData["email"];
+                    this.photoURL = HasData["picture:data:url"];
                     this.photoURL = this.photoURL.Replace("https://", "http://");
                     PGS.CurrentProfile.EMailID = this.email;
                     PGS.CurrentProfile.FirstName = this.firstName;
@@ -573,11 +573,11 @@ namespace IxlaVel.Gaming.Engine
                     PGS.CurrentProfile.Status = "LOGIN";
                     PGS.CurrentProfile.PhotoUrl = photoURL;
                     PGS.SaveLoginInformation();
-                    statusCode = _WebServiceManagerBase.IsUserExists((string)this.email);
+                    statusCode = _WebServiceManagerBase.IsUserExists(this.email);
                     switch (statusCode)
                     {
                         case 204:
-                            statusCode = _WebServiceManagerBase.CreateProfile((string)this.firstName, (string)this.lastName, (string)this.email, string.Empty, "Facebook");
+                            statusCode = _WebServiceManagerBase.CreateProfile(this.firstName, this.lastName, this.email, string.Empty, "Facebook");
                             message = statusCode.ToString();
                             if (statusCode == 101)
                             {

@@ -158,7 +158,7 @@ public class Achievements
         Achievement ac = Get(id);
 
         // Add The Progress To Already Complate
-        float currentProgress = (float) ac.Progress + (float) progress;
+        float currentProgress = ac.Progress + progress;
         currentProgress = Mathf.Clamp(currentProgress,0,100);
 
         AchieveReturn achieveData = ac.Achived(currentProgress);

@@ -455,10 +455,10 @@ namespace IxlaVel.Gaming.Engine
                                     isFacebook = true;
                                     regType = "Facebook";
                                     PGS.CurrentProfile.IsPhotoDownloaded = false;
-                                    string[] pList = new string[] { "email" };
+                                    string[] permissions = new string[] { "email" };
                                     PGS.SaveLoginInformation();
                                     FacebookAndroid.logout();
-                                    FacebookAndroid.loginWithReadPermissions(pList);
+                                    FacebookAndroid.loginWithReadPermissions(permissions);
                                 }
                                 break;
                             }
@@ -551,17 +551,17 @@ namespace IxlaVel.Gaming.Engine
             {
                 if (!PGS.IsFBLoaded && this.regType == "Facebook")
                 {
-                    Dictionary<string, string> HasData = new Dictionary<string, string>();
+                    Dictionary<string, string> userData = new Dictionary<string, string>();
                     Prime31.JsonObject data = (Prime31.JsonObject)result;
                     Prime31.Utils.logObject(result);
                     string resultStr = Prime31.Json.encode(result);
-                    IDictionary msgData = IxlaVelMiniJSON.Json.Deserialize(resultStr) as IDictionary;
-                    GameEngine.ReGenHashJsonTable(msgData, ref HasData, string.Empty);
-                    Prime31.Utils.logObject(HasData);
-                    this.firstName = HasData["first_name"];
-                    this.lastName = HasData["last_name"];
-                    this.email = HasData["email"];
-                    this.photoURL = HasData["picture:data:url"];
+                    IDictionary resultData = IxlaVelMiniJSON.Json.Deserialize(resultStr) as IDictionary;
+                    GameEngine.ReGenHashJsonTable(resultData, ref userData, string.Empty);
+                    Prime31.Utils.logObject(userData);
+                    this.firstName = userData["first_name"];
+                    this.lastName = userData["last_name"];
+                    this.email = userData["email"];
+                    this.photoURL = userData["picture:data:url"];
                     this.photoURL = this.photoURL.Replace("https://", "http://");
                     PGS.CurrentProfile.EMailID = this.email;
                     PGS.CurrentProfile.FirstName = this.firstName;
@@ -666,21 +666,21 @@ namespace IxlaVel.Gaming.Engine
                 }
                 if (PGS.CurrentProfile.RegType == "EMail")
                 {
-                    int check;
-                    IDictionary<string, string> Data = new Dictionary<string, string>();
+                    int verifyStatus;
+                    IDictionary<string, string> verifyData = new Dictionary<string, string>();
                     if (PGS.CurrentProfile.IsVerified.ToLower() == "no")
                     {
                         if (GameEngine.IsInternetConnection())
                         {
-                            check = _WebServiceManagerBase.IsUserVerified(PGS.CurrentProfile.EMailID, ref Data);
+                            verifyStatus = _WebServiceManagerBase.IsUserVerified(PGS.CurrentProfile.EMailID, ref verifyData);
                         }
                         else
-                            check = 1;
+                            verifyStatus = 1;
                     }
                     else
-                        check = 120;
+                        verifyStatus = 120;
 
-                    switch (check)
+                    switch (verifyStatus)
                     {
                         case 120:
                             {
@@ -690,7 +690,7 @@ namespace IxlaVel.Gaming.Engine
                             }
                         case 220:
                             {
-                                if (Data["TimeExceed"].ToLower() == "yes")
+                                if (verifyData["TimeExceed"].ToLower() == "yes")
                                 {
                                     message = MultilingualManager.GetRegionalText("220", PGS.Language).Message;
                                     EtceteraAndroid.showAlert(PGS.MLProfileMessageBoxTitle, message, "OK!", "Cancel");
@@ -774,9 +774,9 @@ namespace IxlaVel.Gaming.Engine
 
         private void GetCustomInfo(Prime31.HTTPVerb type, string requireData)
         {
-            string message = "me?fields=" + requireData;
+            string graphPath = "me?fields=" + requireData;
             PGS.IsFBLoaded = false;
-            Facebook.instance.graphRequest(message, type, CompletionHandler);
+            Facebook.instance.graphRequest(graphPath, type, CompletionHandler);
         }
 
         void OnEnable()

@@ -292,21 +292,21 @@ namespace IxlaVel.Gaming.Engine.Config
         public string[] ToUniqueStringArray()
         {
             List<int> indexToRemove = new List<int>();
-            List<string> test = new List<string>();
-            test.AddRange(ToStringArray());
+            List<string> ids = new List<string>();
+            ids.AddRange(ToStringArray());
 
-            for (int i = test.Count - 1; i >= 0; i--)
+            for (int i = ids.Count - 1; i >= 0; i--)
             {
-                if (string.IsNullOrEmpty(test[i]))
+                if (string.IsNullOrEmpty(ids[i]))
                 {
-                    test.RemoveAt(i);
+                    ids.RemoveAt(i);
                 }
             }
-            for (int i = test.Count - 1; i >= 0; i--)
+            for (int i = ids.Count - 1; i >= 0; i--)
             {
                 for (int j = i - 1; j >= 0; j--)
                 {
-                    if (test[i] == test[j] && !indexToRemove.Contains(j))
+                    if (ids[i] == ids[j] && !indexToRemove.Contains(j))
                     {
                         indexToRemove.Add(j);
                     }
@@ -317,9 +317,9 @@ namespace IxlaVel.Gaming.Engine.Config
             indexToRemove.Sort();
             for (int i = indexToRemove.Count - 1; i >= 0; i--)
             {
-                test.RemoveAt(indexToRemove[i]);
+                ids.RemoveAt(indexToRemove[i]);
             }
-            return test.ToArray();
+            return ids.ToArray();
         }
 
         /// <summary>

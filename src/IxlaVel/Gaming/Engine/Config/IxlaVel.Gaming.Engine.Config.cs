@@ -327,7 +327,7 @@ namespace IxlaVel.Gaming.Engine.Config
         /// </summary>
         public string[] ToStringArray()
         {
-            List<string> array = new List<string>()
+            return new List<string>()
             {
                 General,
                 MainMenu,
@@ -343,8 +343,7 @@ namespace IxlaVel.Gaming.Engine.Config
 				Profile,
 				DailyBonus,
 				FreeCoins
-            };
-            return array.ToArray();
+            }.ToArray();
         }
 	}
 	

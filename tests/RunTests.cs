@@ -137,7 +137,9 @@ namespace Game.Tests
             Host.Step(50, 0.02f);
             Assert.InRange(z - TruckAt.z, 79f, 81f);
             Assert.Equal(80, PlayerTruck.TruckCurrentSpeed);
-            Assert.Equal((-TruckAt.z * 0.000539956788998d).ToString("f2").TrimEnd('0').TrimEnd('.'), Text("GamePlay_UI/10_Distance/Text").TrimEnd('0').TrimEnd('.'));
+            // The miles shown are read from the distance a frame's scripts saw, so they may be a frame behind the truck.
+            double miles = -TruckAt.z * 0.000539956788998d;
+            Assert.InRange(double.Parse(Text("GamePlay_UI/10_Distance/Text")), miles - 0.011, miles + 0.006);
 
             // The trigger 1000 ahead of the start switches on trains and the chopper: a crossing is laid.
             Assert.False(PlayerTruck.IsTrainChopper);

@@ -1111,11 +1111,11 @@ public class PlayerTruck : MonoBehaviour
         }
         // Repair needs 300 coins and a health value between 1 and MaxLife - 1. At full health it
         // reports NotRequried, and otherwise NotAvailable (not enough coins).
-        if (PGS.PlayerProgress.Coins >= 300 && Health > 0 && Health < (int)GS.MaxLife)
+        if (PGS.PlayerProgress.Coins >= 300 && Health > 0 && Health < GS.MaxLife)
         {
             HealthStatusInfo = HealthStatus.Ready;
         }
-        else if (Health >= (int)GS.MaxLife)
+        else if (Health >= GS.MaxLife)
         {
             HealthStatusInfo = HealthStatus.NotRequried;
         }

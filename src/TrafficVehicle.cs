@@ -59,7 +59,7 @@ public class TrafficVehicle : MonoBehaviour
 			highspeedStopWatch.Start();
 		}
 
-		if (((GameObject)gameObject).name.StartsWith("Vehicle_Car") && StartPosition < 0) {
+		if (gameObject.name.StartsWith("Vehicle_Car") && StartPosition < 0) {
 			// Compares the total time elapsed, in seconds, against CAR_ROTATION_ANGLE used as a
 			// 15 second gap.
 			if (highspeedStopWatch.Elapsed.TotalSeconds > CAR_ROTATION_ANGLE) {

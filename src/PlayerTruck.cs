@@ -930,7 +930,7 @@ public class PlayerTruck : MonoBehaviour
             }
             fRevokeStartTimer += Time.smoothDeltaTime;
         }
-        if (fRevokeStartTimer >= 2.0f)
+        if (fRevokeStartTimer >= REVOKE_END_TIME)
         {
             flickerReset = 0;
             fRevokeStartTimer = 0;

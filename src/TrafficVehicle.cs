@@ -11,17 +11,17 @@ using IxlaVel.Gaming.Engine;
 public class TrafficVehicle : MonoBehaviour
 {
 	public bool IsCarStopped  =  false;
-	public const int CAR_ROTATION_ANGLE = 15;
+	public const int HIGH_SPEED_CAR_GAP = 15;
 	public float StopDistance = 50.0f;
 	public float StartPosition;
 	public bool IsChangeLane = false;
 	public bool IsOverTake = false;
 
-	private float sqrLen;
+	private float zDistance;
 	private float fSpeedVehicle;
 	private Transform vehicleTrans;
 	private float translationX;
-	private int ope = 1;
+	private int driftSign = 1;
 	/// <summary>
 	/// Static, so one timer is shared by every car; it limits how often a fast car appears.
 	/// </summary>
@@ -60,9 +60,9 @@ public class TrafficVehicle : MonoBehaviour
 		}
 
 		if (gameObject.name.StartsWith("Vehicle_Car") && StartPosition < 0) {
-			// Compares the total time elapsed, in seconds, against CAR_ROTATION_ANGLE used as a
-			// 15 second gap.
-			if (highspeedStopWatch.Elapsed.TotalSeconds > CAR_ROTATION_ANGLE) {
+			// Compares the total time elapsed, in seconds, against HIGH_SPEED_CAR_GAP, the 15
+			// second gap.
+			if (highspeedStopWatch.Elapsed.TotalSeconds > HIGH_SPEED_CAR_GAP) {
 				isHighSpeedCar  =  true;
 				fSpeedVehicle  =  180.0f;
 				highspeedStopWatch.Reset();
@@ -70,12 +70,12 @@ public class TrafficVehicle : MonoBehaviour
 		}
 
 		ObstacleAdd();
-		// A car with zero yaw moves with ope -1, any other yaw with +1. Translate uses local axes,
+		// A car with zero yaw moves with driftSign -1, any other yaw with +1. Translate uses local axes,
 		// so this keeps the sideways drift in the same world direction.
-		ope  =  vehicleTrans.rotation.eulerAngles.y  ==  0 ? -1 : 1;
+		driftSign  =  vehicleTrans.rotation.eulerAngles.y  ==  0 ? -1 : 1;
 		// Sideways speed in units a second, applied with each frame's deltaTime; for example
-		// StartPosition -4 and ope 1 gives 10 + 4 = 14, so 0.28 in a 0.02 s frame.
-		translationX  =  (10 * ope - StartPosition);
+		// StartPosition -4 and driftSign 1 gives 10 + 4 = 14, so 0.28 in a 0.02 s frame.
+		translationX  =  (10 * driftSign - StartPosition);
 		// Checks for police and trains ten times a second instead of every frame.
 		InvokeRepeating("BehaviourSettings", 0.0f, 0.1f);
 	}
@@ -115,11 +115,11 @@ public class TrafficVehicle : MonoBehaviour
 			return;
 		}
 
-		sqrLen  =  GS.MainTruck.transform.position.z - vehicleTrans.position.z;
+		zDistance  =  GS.MainTruck.transform.position.z - vehicleTrans.position.z;
 
 		// Only cars on the positive x side stop when they are 0 to StopDistance units behind the
 		// truck on z.
-		if (GameEngine.Between(sqrLen, 0, StopDistance)) {
+		if (GameEngine.Between(zDistance, 0, StopDistance)) {
 			if (base.transform.position.x > 0) {
 				IsCarStopped  =  true;
 			}
@@ -129,7 +129,7 @@ public class TrafficVehicle : MonoBehaviour
 
 		// Within 50 units of a blocker the car drifts sideways at three quarters of its speed.
 		if (isRayFind50) {
-			vehicleTrans.Translate(translationX * ope * Time.deltaTime, 0, -translation * 0.75f);
+			vehicleTrans.Translate(translationX * driftSign * Time.deltaTime, 0, -translation * 0.75f);
 		} else {
 			vehicleTrans.Translate(0, 0, -translation);
 		}

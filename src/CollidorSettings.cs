@@ -10,11 +10,11 @@ public class CollidorSettings : MonoBehaviour {
 
 	private Collider[] childCollidors;
 	private Transform objTrans;
-	private float sqrLen;
+	private float zDistance;
 	
 	private float helpX;
 	
-	private bool isCollidorChange;
+	private bool isCollidorEnabled;
 	private int colDistance  = 50;
 	
 	private static GameObject helpObstecle;
@@ -73,7 +73,7 @@ public class CollidorSettings : MonoBehaviour {
 		}
 
 		childCollidors = gameObject.GetComponents< Collider >();
-		// Colliders start disabled, so isCollidorChange starts false too.
+		// Colliders start disabled, so isCollidorEnabled starts false too.
 		CollidorTogolle( false );
 	}
 #endregion	
@@ -85,7 +85,7 @@ public class CollidorSettings : MonoBehaviour {
 		foreach (Collider childCollidor in childCollidors) {
 			childCollidor.enabled = option;
 		}
-		isCollidorChange=option;
+		isCollidorEnabled=option;
 		
 	}
 	
@@ -94,18 +94,18 @@ public class CollidorSettings : MonoBehaviour {
 
 		// Difference of absolute z values, so the truck is taken as moving towards negative z;
 		// positive means the obstacle is still ahead.
-		sqrLen =  Mathf.Abs (objTrans.position.z) - Mathf.Abs (GS.MainTruck.transform.position.z);
+		zDistance =  Mathf.Abs (objTrans.position.z) - Mathf.Abs (GS.MainTruck.transform.position.z);
 		
-		if(PGS.PlayerProgress.IsObstacleHelp == true && sqrLen <= 30f && gameObject.name == "_Obstacles" && PlayerTruck.IsObstacleHelpStarts == false) {
+		if(PGS.PlayerProgress.IsObstacleHelp == true && zDistance <= 30f && gameObject.name == "_Obstacles" && PlayerTruck.IsObstacleHelpStarts == false) {
 			// Cleared at once so the help shows only once, even across runs after the save below.
 			PGS.PlayerProgress.IsObstacleHelp = false;
 			
 			helpObstecle.SetActiveRecursively(true);
 			
-			float a = GS.MainTruck.transform.position.x;
-			helpX = transform.position.x - a;
+			float truckX = GS.MainTruck.transform.position.x;
+			helpX = transform.position.x - truckX;
 			// Only this value is used; it is the truck's x offset from 6.5.
-			helpX = 6.5f - a;
+			helpX = 6.5f - truckX;
 			if(Application.loadedLevelName == "night") {
 				helpObstecle.transform.localPosition = new Vector3(0.045f,1.72f,0);
 				helpObstecle.transform.localScale = new Vector3(0.9f,0.9f,1);
@@ -126,13 +126,13 @@ public class CollidorSettings : MonoBehaviour {
 		}
 		
 		// Enable colliders once near
-		if(sqrLen <= colDistance && isCollidorChange == false) {
+		if(zDistance <= colDistance && isCollidorEnabled == false) {
 					 
 			CollidorTogolle( true );
 		}
 		
 		// Disable colliders once crossed
-		if(sqrLen <= -20f && isCollidorChange == true ) {
+		if(zDistance <= -20f && isCollidorEnabled == true ) {
 			CollidorTogolle( false );
 		}
 		

@@ -12,7 +12,7 @@ public class ResourcesLoad : MonoBehaviour
     /// </summary>
     public static int NoOfRoadPatches = 0;
     public static int EnvObject = 0;
-    static int addSphere = 5000;
+    static int sphereDistance = 5000;
     public static string CurrObstacle = string.Empty;
     public GameObject Road;
     public AudioSource[] PoliceRadio;
@@ -30,7 +30,7 @@ public class ResourcesLoad : MonoBehaviour
     int obstacleDist = 1300;
     int balloonCount = 0, obstacleNo;
     int balloonPosition = -1;
-    int aoDistDiff = 400;
+    int obstacleZPosition = 400;
     GameObject objBalloon;
     float vObstaclesXPos, vObstaclesXPos0, vObstaclesXPos1;
     float vVehicleXPos;
@@ -44,14 +44,14 @@ public class ResourcesLoad : MonoBehaviour
 
     string strTrafficVehicleName = string.Empty;
     System.Random rnd = new System.Random();
-    int flag = -1;
+    int roadBlock3Side = -1;
     bool left = false;
     float currencyPosX;
     int currencyPack;
     GameObject policeRadioSound;
     int soundNo;
     float[] coinXPos = new float[] { -6.5f, -2.3f, 2.3f, 6.5f };
-    GameObject rod;
+    GameObject roadPatch;
     int vehicleSeq = 0;
     GameObject go; int packLength;
     void Awake()
@@ -203,8 +203,8 @@ public class ResourcesLoad : MonoBehaviour
 	{
 		// Patches line up toward negative z, 1000 apart: 0, -1000, -2000.
 		Vector3 RoadPos = new Vector3 (0, 0, -addRoad);
-		rod = Instantiate (Road, RoadPos, Quaternion.Euler (0, 0f, 0f)) as GameObject;
-		rod.SetActive(true);
+		roadPatch = Instantiate (Road, RoadPos, Quaternion.Euler (0, 0f, 0f)) as GameObject;
+		roadPatch.SetActive(true);
 		addRoad += 1000;
 		NoOfRoadPatches++;
 	}
@@ -212,8 +212,8 @@ public class ResourcesLoad : MonoBehaviour
 	void  AddSphere ()
 	{
 		// The milestone goes 5000 ahead of the truck, and DistOfCar is seeded with that gap.
-		GS.MileStone = Instantiate (Resources.Load ("Prefabs/Setup/Sphere"), new Vector3 (0, 0, (GS.MainTruck.transform.position.z - addSphere)), Quaternion.identity) as GameObject;
-		SphereAdd.DistOfCar = addSphere;
+		GS.MileStone = Instantiate (Resources.Load ("Prefabs/Setup/Sphere"), new Vector3 (0, 0, (GS.MainTruck.transform.position.z - sphereDistance)), Quaternion.identity) as GameObject;
+		SphereAdd.DistOfCar = sphereDistance;
 		// The int overload excludes the top, so 0 to 3; PoliceRadio needs at least four entries.
 		soundNo=UnityEngine.Random.Range(0,4);
 		// Mute and volume are refreshed before each clip, so setting changes apply at the next
@@ -384,7 +384,7 @@ public class ResourcesLoad : MonoBehaviour
 	void  AddObstacles ()
 	{
 		// Obstacles land 1000 to 1099 units ahead of the truck; travel is toward negative z.
-		aoDistDiff = Mathf.FloorToInt (GS.MainTruck.transform.position.z - (rnd.Next (1000, 1100)));
+		obstacleZPosition = Mathf.FloorToInt (GS.MainTruck.transform.position.z - (rnd.Next (1000, 1100)));
         GS.ShuffleArray(strGoObstacles);
         if (PGS.PlayerProgress.IsObstacleHelp)
         {
@@ -437,13 +437,13 @@ public class ResourcesLoad : MonoBehaviour
 		} else if (CurrObstacle.StartsWith ("3")) {
 			vObstaclesXPos = -2f;
 		}
-		// The flag starts at -1, so RoadBlock3 goes to 2.3 first and then alternates with -2.3.
+		// roadBlock3Side starts at -1, so RoadBlock3 goes to 2.3 first and then alternates with -2.3.
 		if (CurrObstacle == "3_CopTruckRoadBlock3") {
 			float vObstaclesXPos = 0;
-			flag = flag * -1;
-			if (flag == 1) {
+			roadBlock3Side = roadBlock3Side * -1;
+			if (roadBlock3Side == 1) {
 				vObstaclesXPos = 2.3f;
-			} else if (flag == -1) {
+			} else if (roadBlock3Side == -1) {
 					vObstaclesXPos = -2.3f;
 			}
 			this.vObstaclesXPos = vObstaclesXPos;
@@ -454,11 +454,11 @@ public class ResourcesLoad : MonoBehaviour
             vObstaclesXPos = 6.6f;
         }
 		if (CurrObstacle.StartsWith ("3")) {
-			goObstacle = Instantiate (Resources.Load ("Prefabs/Obstacles/" + CurrObstacle), new Vector3 (vObstaclesXPos, 0f, aoDistDiff), Quaternion.identity) as GameObject;
+			goObstacle = Instantiate (Resources.Load ("Prefabs/Obstacles/" + CurrObstacle), new Vector3 (vObstaclesXPos, 0f, obstacleZPosition), Quaternion.identity) as GameObject;
 			GameObject.Find ("ExplosionCameraPolishTruck").SetActiveRecursively (false);
 			GameObject.Find ("ExplosionCameraPolishTruck1").SetActiveRecursively (false);
 		} else {
-			goObstacle = Instantiate (Resources.Load ("Prefabs/Obstacles/" + CurrObstacle), new Vector3 (vObstaclesXPos, 0f, aoDistDiff), Quaternion.identity) as GameObject;
+			goObstacle = Instantiate (Resources.Load ("Prefabs/Obstacles/" + CurrObstacle), new Vector3 (vObstaclesXPos, 0f, obstacleZPosition), Quaternion.identity) as GameObject;
 		}
 		// AddCurrency looks for this name to keep cash away from obstacles.
 		goObstacle.name="_Obstacles";

@@ -439,14 +439,12 @@ public class ResourcesLoad : MonoBehaviour
 		}
 		// roadBlock3Side starts at -1, so RoadBlock3 goes to 2.3 first and then alternates with -2.3.
 		if (CurrObstacle == "3_CopTruckRoadBlock3") {
-			float vObstaclesXPos = 0;
 			roadBlock3Side = roadBlock3Side * -1;
 			if (roadBlock3Side == 1) {
 				vObstaclesXPos = 2.3f;
 			} else if (roadBlock3Side == -1) {
 					vObstaclesXPos = -2.3f;
 			}
-			this.vObstaclesXPos = vObstaclesXPos;
 		}
         // Obstacle help always gives a bunch of tyres in the 6.6 lane, whatever was picked above.
         if (PGS.PlayerProgress.IsObstacleHelp)

@@ -10,7 +10,7 @@ public class AddTrainCorssing : MonoBehaviour {
 	private int iAddTrainDistance = 2500;
 	
 	public static GameObject TrainCrossing;
-	int flag=-1;
+	int trainDirection=-1;
 	public float tempDist;
 	void Start () {
 		 blnIsTrainCrossing = false;
@@ -31,8 +31,8 @@ public class AddTrainCorssing : MonoBehaviour {
 		}
 		
 		if(blnIsTrainCrossing == false && PlayerTruck.IsTrainChopper == true) {
-			// flag alternates the two prefabs so successive crossings run in opposite directions.
-			if(flag == -1)
+			// trainDirection alternates the prefabs so successive crossings run in opposite directions.
+			if(trainDirection == -1)
 			{// U Turn Train -Left to right
 
             // Spawned 2500 units behind the truck's z, so the truck meets it later in its run.
@@ -46,9 +46,9 @@ public class AddTrainCorssing : MonoBehaviour {
 				// tempDist records the spawn z; assigning it here keeps it current for each new
 				// crossing.
 				tempDist = TrainCrossing.transform.position.z;
-				flag=1;
+				trainDirection=1;
 			}
-			else if(flag == 1) 
+			else if(trainDirection == 1) 
 			{
 				// U Turn Train -Right to Left
 				
@@ -58,7 +58,7 @@ public class AddTrainCorssing : MonoBehaviour {
 				TrainCrossing.name = "TrainCrossing";
 				blnIsTrainCrossing = true;
 				tempDist = TrainCrossing.transform.position.z;
-				flag=-1;
+				trainDirection=-1;
 			}
 		}
 	}

@@ -44,8 +44,8 @@ public class HSlider3D
 
 	public float Slide(float xPosSlide)
 	{
-		Vector3 pos = cam.WorldToScreenPoint(new Vector3(tThumb.position.x, this.pos.y, this.pos.z));
-		tThumb.position  =  cam.ScreenToWorldPoint(new Vector3(xPosSlide, pos.y, pos.z));
+		Vector3 screenPos = cam.WorldToScreenPoint(new Vector3(tThumb.position.x, this.pos.y, this.pos.z));
+		tThumb.position  =  cam.ScreenToWorldPoint(new Vector3(xPosSlide, screenPos.y, screenPos.z));
 
 		if (tThumb.renderer.bounds.center.x < vLimits.x) {
 			tThumb.position  =  new Vector3(vLimits.x, this.pos.y, this.pos.z);

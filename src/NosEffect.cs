@@ -6,7 +6,7 @@ using UnityEngine;
 public class NosEffect : MonoBehaviour {
 
     public Transform transform;
-    private Renderer rnd;
+    private Renderer flameRenderer;
 
     private Vector3 vScaleMid;
     private Vector3 vScaleTop;
@@ -17,7 +17,7 @@ public class NosEffect : MonoBehaviour {
     // Use this for initialization
     void Start () {
         transform = gameObject.transform;
-        rnd = transform.renderer;
+        flameRenderer = transform.renderer;
 
         vScaleMid = vScaleTop = new Vector3(1,1,1);
 
@@ -60,16 +60,16 @@ public class NosEffect : MonoBehaviour {
 
     void OnEnable() {
         
-        // OnEnable can run before Start has cached transform and rnd; the check skips that first
-        // call.
+        // OnEnable can run before Start has cached transform and flameRenderer; the check skips that
+        // first call.
         if(transform) {
             transform.localScale = vScaleMid;
-            rnd.enabled = true;
+            flameRenderer.enabled = true;
             scaleState = ScaleState.Mid;
         }
     }
     void OnDisable() {
-        if(rnd) rnd.enabled = false;
+        if(flameRenderer) flameRenderer.enabled = false;
     }
 
     

@@ -30,7 +30,7 @@ public class ScreenRecord : MonoBehaviour
     /// <summary>
     /// Static, so all instances share one counter and it keeps counting while the app runs.
     /// </summary>
-    static int i = 0;						// Index for screenshots
+    static int screenshotIndex = 0;						// Index for screenshots
 
 
     /// <summary>
@@ -41,7 +41,7 @@ public class ScreenRecord : MonoBehaviour
     public string ScreenShotName() {
 		// Padded to ten digits so file names sort in capture order, e.g.
 		// testscreen_0000000042.png.
-		return IxlaVel.Gaming.Engine.IO.File.DataPath() + string.Format("testscreen_{0}.png", i.ToString().PadLeft(10, '0')); }
+		return IxlaVel.Gaming.Engine.IO.File.DataPath() + string.Format("testscreen_{0}.png", screenshotIndex.ToString().PadLeft(10, '0')); }
 
     /// <summary>
     /// Updates animation according to target frame rate set
@@ -64,7 +64,7 @@ public class ScreenRecord : MonoBehaviour
 		// One screenshot per rendered frame, so the real frame rate does not change the step
 		// between images.
 		Application.CaptureScreenshot(ScreenShotName());
-		i++;
+		screenshotIndex++;
 
 
 

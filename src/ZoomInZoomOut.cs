@@ -10,7 +10,7 @@ public class ZoomInZoomOut : MonoBehaviour
 
     private float Max = 2.5f;
     private float Min = 1.0f;
-    private float legValue = 5;
+    private float zoomSpeed = 5;
 
     void Start()
     {
@@ -26,10 +26,10 @@ public class ZoomInZoomOut : MonoBehaviour
 
         if (blnZoom)
         {
-            // Shrinks by legValue per second; at 5 per second the full 1.0 to 2.5 span takes 0.3 s
+            // Shrinks by zoomSpeed per second; at 5 per second the full 1.0 to 2.5 span takes 0.3 s
             // each way.
-            localX -= legValue * Time.deltaTime ;
-            localY -= legValue * Time.deltaTime ;
+            localX -= zoomSpeed * Time.deltaTime ;
+            localY -= zoomSpeed * Time.deltaTime ;
             transform.localScale = new Vector3(Mathf.Clamp(localX, Min, Max), Mathf.Clamp(localY, Min, Max));
 
             // Only x decides the turn; clamping lands x exactly on Min, so this test fires.
@@ -40,8 +40,8 @@ public class ZoomInZoomOut : MonoBehaviour
         }
         else if (!blnZoom)
         {
-            localX += legValue * Time.deltaTime ;
-            localY += legValue * Time.deltaTime ;
+            localX += zoomSpeed * Time.deltaTime ;
+            localY += zoomSpeed * Time.deltaTime ;
             transform.localScale = new Vector3(Mathf.Clamp(localX, Min, Max), Mathf.Clamp(localY, Min, Max));
 
             if (transform.localScale.x >= Max)

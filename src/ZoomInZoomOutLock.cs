@@ -8,7 +8,7 @@ public class ZoomInZoomOutLock : MonoBehaviour {
     private bool blnZoom = true;
     private float Max = 0.18f;
     private float Min = 0.14f;
-    private float legValue = 0.07f;
+    private float zoomSpeed = 0.07f;
     void Start()
     {
         
@@ -22,8 +22,8 @@ public class ZoomInZoomOutLock : MonoBehaviour {
         if (blnZoom)
         {
             // At 0.07 per second the 0.04 span from 0.18 to 0.14 takes about 0.57 s each way.
-            localX -= legValue * Time.deltaTime;
-            localY -= legValue * Time.deltaTime ;
+            localX -= zoomSpeed * Time.deltaTime;
+            localY -= zoomSpeed * Time.deltaTime ;
             // y keeps its own 0.3 to 0.5 bounds, but only x turns the pulse, so y swings by the
             // same 0.04 as x.
             transform.localScale = new Vector3(Mathf.Clamp(localX, Min, Max), Mathf.Clamp(localY, 0.3f, 0.5f));
@@ -35,8 +35,8 @@ public class ZoomInZoomOutLock : MonoBehaviour {
         }
         else if (!blnZoom)
         {
-            localX += legValue * Time.deltaTime;
-            localY += legValue * Time.deltaTime ;
+            localX += zoomSpeed * Time.deltaTime;
+            localY += zoomSpeed * Time.deltaTime ;
             transform.localScale = new Vector3(Mathf.Clamp(localX, Min, Max), Mathf.Clamp(localY, 0.3f, 0.5f));
             
             if (transform.localScale.x >= Max)

@@ -5,10 +5,10 @@ public class Zoom_Fade : MonoBehaviour
 {
 	public bool blnZoom;
 	private float localX, localY;
-	private float _localX, _localY;
+	private float startScaleX, startScaleY;
 	private float Max = 5f;
 	private float Min = 2f;
-	private float legValue = 0.5f;
+	private float zoomSpeed = 0.5f;
 	public float alpha=1;
 	
 	/// <summary>
@@ -19,10 +19,10 @@ public class Zoom_Fade : MonoBehaviour
 
 	void Start ()
 	{
-		float a=transform.localScale.x;
-		float b=transform.localScale.y;
-		_localX = a; _localY = b;
-		transform.localScale = new Vector3 (a, b, 0.5f);
+		float scaleX=transform.localScale.x;
+		float scaleY=transform.localScale.y;
+		startScaleX = scaleX; startScaleY = scaleY;
+		transform.localScale = new Vector3 (scaleX, scaleY, 0.5f);
 				
 	}
 	
@@ -35,11 +35,11 @@ public class Zoom_Fade : MonoBehaviour
 		if (blnZoom) {
 			// Update starts one per frame while blnZoom holds. Each applies one step, except
 			// those that waited while another ended the delay, so it is one step a frame.
-			StartCoroutine(waitTemp(0.5f));
+			StartCoroutine(ZoomFadeStep(0.5f));
 		}
 	}
 
-	IEnumerator waitTemp(float time)
+	IEnumerator ZoomFadeStep(float time)
 	{
 		if(!IsCheckScaleTime)
 		{ 
@@ -50,11 +50,11 @@ public class Zoom_Fade : MonoBehaviour
 			if (IsCheckScaleTime) yield break;
 		}
 		IsCheckScaleTime=true;
-		localX += legValue * Time.deltaTime;
-		localY += legValue * Time.deltaTime;
+		localX += zoomSpeed * Time.deltaTime;
+		localY += zoomSpeed * Time.deltaTime;
 		// Alpha falls by the same step the scale grows, so the children fade as the element
 		// enlarges.
-		alpha -= legValue * Time.deltaTime;
+		alpha -= zoomSpeed * Time.deltaTime;
 		Color newColor=new Color(1f,1f,1f,alpha);
 			for(int i=0;i<transform.GetChildCount ();i++){
 				transform.GetChild (i).renderer.material.SetColor("_Color",newColor);
@@ -63,7 +63,7 @@ public class Zoom_Fade : MonoBehaviour
 
 		if (transform.localScale.x >= Max) {
 			blnZoom = false;
-			transform.localScale = new Vector3 (_localX, _localY, 0.5f);
+			transform.localScale = new Vector3 (startScaleX, startScaleY, 0.5f);
 		}
 	}
 }

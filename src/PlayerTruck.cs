@@ -87,7 +87,7 @@ public class PlayerTruck : MonoBehaviour
     public static bool IsObstacleTap;
     public static bool IsSpikeHit;
     public static bool IsSpikeActive;
-    private int rndCamNum = -1;
+    private int crashCamIndex = -1;
     private TextMesh currPlayerName;
     private Transform bustedScreen;
     private GameObject helpCoin;
@@ -185,9 +185,9 @@ public class PlayerTruck : MonoBehaviour
 
     //Messages GO
     private GameObject goMessageText;
-    private float snStatus;
-    private float mStatus;
-    private float xStatus;
+    private float nitroShieldCutOff;
+    private float magnetCutOff;
+    private float coinXCutOff;
     private GameObject msg2xCoinCollected;
     private GameObject msgHealthImproved;
     private GameObject msgHealthNotRequired;
@@ -1001,9 +1001,9 @@ public class PlayerTruck : MonoBehaviour
                 nitroPowerStartTimer += Time.smoothDeltaTime;
                 goMainCamera.transform.parent.GetComponent<SmoothFollow>().IsShake = true;
                 // The button empties as time passes: 5 s into a 10 s nitro gives a cutoff of 0.5.
-                snStatus = (nitroPowerStartTimer / POWER_DURATION);
-                snStatus = Mathf.Clamp(snStatus, 0.0f, 1.01f);
-                goNitro.gameObject.renderer.material.SetFloat("_CutOff", snStatus);
+                nitroShieldCutOff = (nitroPowerStartTimer / POWER_DURATION);
+                nitroShieldCutOff = Mathf.Clamp(nitroShieldCutOff, 0.0f, 1.01f);
+                goNitro.gameObject.renderer.material.SetFloat("_CutOff", nitroShieldCutOff);
                 break;
             case NitroStatus.Finished:
                 MyDebug.Log("Nitros Finsihed");
@@ -1091,9 +1091,9 @@ public class PlayerTruck : MonoBehaviour
         {
             case ShieldStatus.Running:
                 shieldPowerStartTimer += Time.smoothDeltaTime;
-                snStatus = (shieldPowerStartTimer / POWER_DURATION);
-                snStatus = Mathf.Clamp(snStatus, 0.0f, 1.01f);
-                goShield.gameObject.renderer.material.SetFloat("_CutOff", snStatus);
+                nitroShieldCutOff = (shieldPowerStartTimer / POWER_DURATION);
+                nitroShieldCutOff = Mathf.Clamp(nitroShieldCutOff, 0.0f, 1.01f);
+                goShield.gameObject.renderer.material.SetFloat("_CutOff", nitroShieldCutOff);
                 break;
             case ShieldStatus.Finished:
                 TruckShield.SetActiveRecursively(false);
@@ -1170,9 +1170,9 @@ public class PlayerTruck : MonoBehaviour
         {
             case MagnetStatus.Active:
                 magnetPowerStartTimer += Time.smoothDeltaTime;
-                mStatus = (magnetPowerStartTimer / magnetTime);
-                mStatus = Mathf.Clamp(mStatus, 0f, 1.01f);
-                goMagnet.gameObject.renderer.material.SetFloat("_CutOff", mStatus);
+                magnetCutOff = (magnetPowerStartTimer / magnetTime);
+                magnetCutOff = Mathf.Clamp(magnetCutOff, 0f, 1.01f);
+                goMagnet.gameObject.renderer.material.SetFloat("_CutOff", magnetCutOff);
                 break;
             case MagnetStatus.FOV:
                 magnetPowerStartTimer = 0.0f;
@@ -1202,9 +1202,9 @@ public class PlayerTruck : MonoBehaviour
             case CoinMultiplierStatus.X2:
             case CoinMultiplierStatus.X3:
                 coinXPowerStartTimer += Time.smoothDeltaTime;
-                xStatus = (coinXPowerStartTimer / coinTime);
-                xStatus = Mathf.Clamp(xStatus, 0f, 1.01f);
-                go2X.gameObject.renderer.material.SetFloat("_CutOff", xStatus);
+                coinXCutOff = (coinXPowerStartTimer / coinTime);
+                coinXCutOff = Mathf.Clamp(coinXCutOff, 0f, 1.01f);
+                go2X.gameObject.renderer.material.SetFloat("_CutOff", coinXCutOff);
                 break;
         }
         #endregion
@@ -1714,12 +1714,12 @@ public class PlayerTruck : MonoBehaviour
             // to 0) for 1.5 s, then fades back to the main camera.
             if (Health > 0)
             {
-                rndCamNum++;
-                if (rndCamNum >= 3)
-                    rndCamNum = 0;
+                crashCamIndex++;
+                if (crashCamIndex >= 3)
+                    crashCamIndex = 0;
                 if (goCam)
                 {
-                    goCam.transform.GetChild(rndCamNum).gameObject.active = true;
+                    goCam.transform.GetChild(crashCamIndex).gameObject.active = true;
                     goMainCamera.active = false;
                 }
                 animation.Stop("wheel");
@@ -1729,14 +1729,14 @@ public class PlayerTruck : MonoBehaviour
                 FadeInFadeOut.alpha = 1;
                 if (goCam)
                 {
-                    goCam.transform.GetChild(rndCamNum).gameObject.active = false;
+                    goCam.transform.GetChild(crashCamIndex).gameObject.active = false;
                     goMainCamera.active = true;
                 }
                 goMainCamPoliceLight.SetActiveRecursively(true);
                 animation.Play("wheel");
                 if (goCam)
                 {
-                    goCam.transform.GetChild(rndCamNum).GetComponent<GrayscaleEffect>().enabled = false;
+                    goCam.transform.GetChild(crashCamIndex).GetComponent<GrayscaleEffect>().enabled = false;
                 }
                 // The collider may already be gone after the wait, so it is checked first.
                 if (collision)

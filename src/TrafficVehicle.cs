@@ -32,8 +32,8 @@ public class TrafficVehicle : MonoBehaviour
 	private int obstacleStopDistance;
 	private GameObject gameObstacle;
 	private int lastYRot;
-	private bool isRayFind50 = false;
-	private bool isRayFind10  =  false;
+	private bool isBlockerWithin50 = false;
+	private bool isBlockerWithin10  =  false;
 	private bool isCarSided  =  false;
 	private GameObject copTruck;
 	private GameObject[] copTrucks;
@@ -53,7 +53,7 @@ public class TrafficVehicle : MonoBehaviour
 		GS.PlaySound(gameObject.audio);
 		vehicleTrans  =  transform;
 		StartPosition  =  vehicleTrans.position.x;
-		isRayFind50 = false;
+		isBlockerWithin50 = false;
 
 		if (!highspeedStopWatch.IsRunning) {
 			highspeedStopWatch.Start();
@@ -128,7 +128,7 @@ public class TrafficVehicle : MonoBehaviour
 		translation  =  Time.smoothDeltaTime * fSpeedVehicle;
 
 		// Within 50 units of a blocker the car drifts sideways at three quarters of its speed.
-		if (isRayFind50) {
+		if (isBlockerWithin50) {
 			vehicleTrans.Translate(translationX * driftSign * Time.deltaTime, 0, -translation * 0.75f);
 		} else {
 			vehicleTrans.Translate(0, 0, -translation);
@@ -238,13 +238,13 @@ public class TrafficVehicle : MonoBehaviour
 		}
 
 		if (obstacleStopDistance <= 50) {
-			isRayFind50  =  true;
+			isBlockerWithin50  =  true;
 		}
 
 		// A stop distance of 10 or less stops the car for good; the -2 lower bound is never
 		// reached after the check above.
 		if (GameEngine.Between(obstacleStopDistance, -2, 10)) {
-			isRayFind10  =  true;
+			isBlockerWithin10  =  true;
 			IsCarStopped  =  true;
 		}
 	}
@@ -254,7 +254,7 @@ public class TrafficVehicle : MonoBehaviour
 	/// <param name="collision"></param>
 	void OnTriggerEnter(Collider collision)
 	{
-		if (isRayFind50 || isRayFind10) {
+		if (isBlockerWithin50 || isBlockerWithin10) {
 			if (isCarSided) {
 				Destroy(gameObject);
 			}

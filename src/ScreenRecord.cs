@@ -7,7 +7,7 @@ public class ScreenRecord : MonoBehaviour
     
 	public int TargetframeRate = 30;							// Framerate of screenshots
 
-	float nxtTime;												// Time for animation update
+	float timeStep;												// Time for animation update
 	float clipPos;												// Current Animation Index
 	float length;												// Animation Clip Length
 
@@ -20,11 +20,11 @@ public class ScreenRecord : MonoBehaviour
         length = gameObject.animation[AnimationName].length;										
 
         // Calculate the time of animation update
-        nxtTime = 1.0f / (length * TargetframeRate);
+        timeStep = 1.0f / (length * TargetframeRate);
 
         // The step is in normalized time. A 2 s clip at 30 gives 1/60, so one pass takes 60
         // captures. Starting one step in means time zero is never captured.
-        clipPos = nxtTime;
+        clipPos = timeStep;
     }
 
     /// <summary>
@@ -53,13 +53,13 @@ public class ScreenRecord : MonoBehaviour
 		// In Tablet => 25..30
 
         // One pass is over (half a step allows for the float sum): stop capturing.
-        if (clipPos > 1f + nxtTime / 2) { enabled = false; return; }
+        if (clipPos > 1f + timeStep / 2) { enabled = false; return; }
 
         // Update Animation
 		gameObject.animation[AnimationName].normalizedTime = clipPos;			
 
 		// Update animation cilp Pos and index
-		clipPos += nxtTime;
+		clipPos += timeStep;
 
 		// One screenshot per rendered frame, so the real frame rate does not change the step
 		// between images.
